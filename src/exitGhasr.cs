@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class exitGhasr : MonoBehaviour
+{
+    public bool levelUIIsopen;
+}

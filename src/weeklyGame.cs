@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class weeklyGame : MonoBehaviour
+{
+    public static bool isWeekly;
+}

@@ -1,0 +1,30 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A new launch of the game on a new device: the scenes the example builds, no saved settings.</summary>
+public abstract class Game
+{
+    protected Game()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        Random.InitState(7);
+        mainManager.appOpen = false;
+        myBacktory.isLogin = false;
+        myBacktory.myChar = 0;
+        myTapsell.available = false;
+        ghasrManager.wonGame = ghasrManager.seenRegPopup = ghasrManager.seenRatePopup = ghasrManager.seenSpecialOffer = false;
+        ghasrManager.lastCharX = 0;
+        Scenes.Register();
+    }
+
+    protected static GameObject Obj(string name) => Scenes.Find(name);
+    protected static bool Active(string name) => Obj(name).activeInHierarchy;
+    protected static string Text(string name) => Obj(name).GetComponent<Text>().text;
+    protected static void Send(string name, string method, object arg = null) => Obj(name).SendMessage(method, arg);
+    protected static void Wait(float seconds) => Engine.Run(seconds);
+}
