@@ -265,22 +265,21 @@ public class ghasrManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This works on the myCoins key, and coinText then shows that value until RefreshCoinUI shows
-    /// coins again.
+    /// Works on the same coins key that coinText shows.
     /// </summary>
     public void BuyPower(int price)
     {
-        if (PlayerPrefs.GetInt("myCoins") >= price)
+        if (PlayerPrefs.GetInt("coins") >= price)
         {
-            PlayerPrefs.SetInt("myCoins", PlayerPrefs.GetInt("myCoins") - price);
-            coinText.text = "" + PlayerPrefs.GetInt("myCoins");
+            PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - price);
+            coinText.text = "" + PlayerPrefs.GetInt("coins");
         }
     }
 
     public void SellPower(int price)
     {
-        PlayerPrefs.SetInt("myCoins", PlayerPrefs.GetInt("myCoins") + price);
-        coinText.text = "" + PlayerPrefs.GetInt("myCoins");
+        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + price);
+        coinText.text = "" + PlayerPrefs.GetInt("coins");
     }
 
     /// <summary>
@@ -464,8 +463,8 @@ public class ghasrManager : MonoBehaviour
 
     public void GetCoin(int c)
     {
-        PlayerPrefs.SetInt("myCoins", PlayerPrefs.GetInt("myCoins") + c);
-        coinText.text = "" + PlayerPrefs.GetInt("myCoins");
+        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + c);
+        coinText.text = "" + PlayerPrefs.GetInt("coins");
     }
 
     public void RefreshCoinUI()
@@ -492,6 +491,19 @@ public class ghasrManager : MonoBehaviour
         myTapsell.isVideoForSpin = false;
         myTapsell.isVideoForUnlockGame = false;
         myTapsell.isVideoForCoin = true;
+        FindObjectOfType<myTapsell>().ShowVideo("YOUR_TAPSELL_ZONE_ID");
+    }
+
+    /// <summary>
+    /// Clears the other reward flags so the video unlocks the locked door the player stands at.
+    /// </summary>
+    public void PlayUnlockVideo()
+    {
+        myTapsell.isVideoUnlockChah = false;
+        myTapsell.isVideoUnlockGhar = false;
+        myTapsell.isVideoForSpin = false;
+        myTapsell.isVideoForCoin = false;
+        myTapsell.isVideoForUnlockGame = true;
         FindObjectOfType<myTapsell>().ShowVideo("YOUR_TAPSELL_ZONE_ID");
     }
 

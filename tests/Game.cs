@@ -19,6 +19,9 @@ public abstract class Game
         myTapsell.available = false;
         ghasrManager.wonGame = ghasrManager.seenRegPopup = ghasrManager.seenRatePopup = ghasrManager.seenSpecialOffer = false;
         ghasrManager.lastCharX = 0;
+        weeklyGame.isWeekly = false;
+        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", null);
+        Backtory.Core.Public.BacktoryUser.Reload();
         Scenes.Register();
     }
 
@@ -27,4 +30,14 @@ public abstract class Game
     protected static string Text(string name) => Obj(name).GetComponent<Text>().text;
     protected static void Send(string name, string method, object arg = null) => Obj(name).SendMessage(method, arg);
     protected static void Wait(float seconds) => Engine.Run(seconds);
+    protected static float X(string name) => Obj(name).transform.position.x;
+    protected static double Now => new dailyMoney().ConvertDateTimeToSeconds(System.DateTime.Now);
+
+    /// <summary>Holds the castle's right (or left) button for that long, then releases it.</summary>
+    protected static void Walk(bool right, float seconds)
+    {
+        Send("player", right ? "SetRight" : "SetLeft", true);
+        Wait(seconds);
+        Send("player", right ? "SetRight" : "SetLeft", false);
+    }
 }
