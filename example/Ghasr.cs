@@ -131,7 +131,7 @@ public static partial class Scenes
             m.lifeText = Label("lifeText", canvas);
             m.PowerButtons = Enumerable.Range(0, 6).Select(i => Panel("powerButton" + i, canvas)).ToArray();
             m.locks = locks;
-            m.mainLocks = Enumerable.Range(0, 6).Select(i => Obj("mainLock" + i, Find("door" + i))).ToArray();
+            m.mainLocks = Enumerable.Range(0, 6).Select(i => Obj("mainLock" + i, Find("door" + i), i != 1 && i != 2)).ToArray();
             m.lockTimeerTexts = Enumerable.Range(0, 6).Select(i => Find("lockTimer" + i).GetComponent<TextMesh>()).ToArray();
             m.dbId = Enumerable.Range(0, 6).Select(i => "5a41ee85c7501400013a6a4a").ToArray();
             m.backtoryManager = Obj("backtory").Add<myBacktory>();
