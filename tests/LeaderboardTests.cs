@@ -1,0 +1,79 @@
+using UnityEngine;
+using Xunit;
+
+public class LeaderboardTests : Game
+{
+    static readonly int port = 5600 + System.Environment.ProcessId % 300;
+    static System.Net.HttpListener server;
+
+    public LeaderboardTests()
+    {
+        server ??= LeaderboardServer.Start(port);
+        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://=http://127.0.0.1:" + port + "/");
+        Engine.Load("ghasr");
+        Engine.Step();
+    }
+
+    static void Register(string name, string password)
+    {
+        Obj("usernameInput").GetComponent<UnityEngine.UI.InputField>().text = name;
+        Obj("passwordInput").GetComponent<UnityEngine.UI.InputField>().text = password;
+        Obj("registerUI").SetActive(true);
+        Send("leaderboardApi", "TryRegister");
+        Wait(0.1f);
+    }
+
+    [Fact]
+    public void RegisteringStoresThePlayerClosesThePanelAndShowsTheBoardWithTheTrophy()
+    {
+        string name = "reza" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+        PlayerPrefs.SetInt("trophy", 42);
+        Register(name, "secret1");
+        Assert.Equal(1, PlayerPrefs.GetInt("registered"));
+        Assert.Equal(name, PlayerPrefs.GetString("userName"));
+        Assert.NotEqual("", PlayerPrefs.GetString("userId"));
+        Assert.False(Active("registerUI"));
+        Send("leaderboardApi", "TryShowLB");
+        Wait(0.1f);
+        Assert.Contains(name, new[] { Text("name0"), Text("name1"), Text("name2") });
+        Assert.NotEqual("-", Text("myRank"));
+        Assert.Equal("-", Text("name7"));
+    }
+
+    [Theory]
+    [InlineData("abc", "نام کاربری تکراری است")]
+    [InlineData("short", "پسورد باید حداقل 6 حرف باشد")]
+    [InlineData("down", "خطا دوباره تلاش کنید")]
+    public void RegisterErrorsShowTheirMessageAndKeepThePanelOpen(string kind, string message)
+    {
+        string name = "taken" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+        if (kind == "abc") Register(name, "secret1");
+        if (kind == "down") System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://=http://127.0.0.1:9/");
+        Register(name, kind == "short" ? "abc" : "secret1");
+        Assert.True(Active("errorUI"));
+        Assert.Equal(message, Text("errorText"));
+        Assert.True(Active("registerUI"));
+    }
+
+    [Fact]
+    public void TheBacktoryBoardShowsTheTopEightAndLooksUpMyRankBelowThem()
+    {
+        PlayerPrefs.SetInt("registered", 0);
+        Obj("lbManager").SetActive(true);
+        Assert.True(Active("registerUI"));
+        var lb = Obj("lbManager").GetComponent<lbManager>();
+        lb.lbIdMonthly = lb.lbID = "board1";
+        Send("lbManager", "ShowLb");
+        Assert.Equal("1", Text("lbRank0"));
+        Assert.Equal("arash", Text("lbName0"));
+        Assert.Equal("900", Text("lbScore0"));
+        Assert.Equal("hamid", Text("lbName7"));
+        Assert.Equal("9", Text("lbMyRank"));
+        lb.lbIdDaily = "none";
+        Send("lbManager", "LoadLB", 1);
+        Assert.Equal("", Text("lbName0"));
+        Assert.Equal("", Text("lbMyRank"));
+        Send("lbManager", "LoadLB", 0);
+        Assert.Equal("arash", Text("lbName0"));
+    }
+}
