@@ -9,6 +9,10 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        // Without a setting, the fixed addresses go to this machine: the leaderboard replacement's
+        // usual port for https, nothing for http (the connection check's error path).
+        if (Environment.GetEnvironmentVariable("WWW_REDIRECT") == null)
+            Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://=http://127.0.0.1:5080/;http://=http://127.0.0.1:9/");
         Scenes.Register();
         Engine.Load(args.FirstOrDefault() ?? "m_main");
         string line;

@@ -16,6 +16,7 @@ public static partial class Scenes
         Engine.Scenes["ghasr"] = Ghasr;
         Engine.Scenes["cave"] = Cave;
         Engine.Scenes["abr"] = Abr;
+        Engine.Scenes["m_nado"] = Race;
     }
 
     public static GameObject TryFind(string name) =>

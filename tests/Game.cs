@@ -20,7 +20,7 @@ public abstract class Game
         ghasrManager.wonGame = ghasrManager.seenRegPopup = ghasrManager.seenRatePopup = ghasrManager.seenSpecialOffer = false;
         ghasrManager.lastCharX = 0;
         weeklyGame.isWeekly = false;
-        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", null);
+        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://=http://127.0.0.1:9/;http://=http://127.0.0.1:9/");
         Backtory.Core.Public.BacktoryUser.Reload();
         Scenes.Register();
     }

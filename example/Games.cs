@@ -1,0 +1,96 @@
+// The mini-games' scenes.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>What every game scene has: the Canvas, LoadingObject, camera, the web leaderboard and the first-visit tutor.</summary>
+    static GameObject GameCommon()
+    {
+        var canvas = Common();
+        var tutor = Panel("tutor", canvas, true);
+        tutor.Add<inGameTutor>(t => t.tutorUI = Panel("tutorUI", tutor));
+        Obj("leaderboardApi").Add<LeaderboardApi>(a =>
+        {
+            a.DeveloperToken = "developer-token";
+            a.GameToken = "game-token";
+            a.leaderBoardID = Application.loadedLevelName;
+        });
+        return canvas;
+    }
+
+    static AudioSource Audio(string name) => Obj(name, null, true, typeof(AudioSource)).GetComponent<AudioSource>();
+
+    static Transform Runner(string name, float lane)
+    {
+        var runner = Obj(name);
+        runner.transform.position = new Vector3(4, lane, 0);
+        for (int i = 0; i < 4; i++) Obj(name + "_" + i, runner, true, typeof(Animator));
+        return runner.transform;
+    }
+
+    static void Race()
+    {
+        var canvas = GameCommon();
+        var end = Panel("endPage", canvas);
+        var king = Obj("king");
+        king.transform.position = new Vector3(-10, -5, 0);
+        var kingAnim = Obj("kingAnim", king, true, typeof(Animator));
+        kingAnim.GetComponent<Animator>().AddEvent("idel_jaroo_keshi", 1, "StartPull");
+        var race = Obj("nado").Add<norunMain>(n =>
+        {
+            n.char1 = Runner("runner1", 0);
+            n.char2 = Runner("runner2", 1);
+            n.char3 = Runner("runner3", 2);
+            n.char4 = Runner("runner4", 3);
+            n.king = king.transform;
+            n.girlAnim = Obj("girl", null, true, typeof(Animator)).GetComponent<Animator>();
+            n.speed = new[] { -0.3f, -0.6f, -0.6f, -0.6f };
+            n.kingPos = new[] { 0f, 1f, 2f, 3f };
+            n.speedRun = -0.6f;
+            n.speedWalk = -0.3f;
+            n.speedPuniush = 1;
+            n.endText = Label("endText", end);
+            n.scoreText = Label("scoreText", canvas);
+            n.highscoretTxt = Label("highscoreText", canvas);
+            n.trophyText = Label("trophyText", end);
+            n.xpText = Label("xpText", end);
+            n.hudNameText = Label("hudNameText", canvas);
+            n.prizeText = Label("prizeText", end);
+            n.tashvigh = Audio("tashvigh");
+            n.start = Audio("startSound");
+            n.music = Audio("music");
+            n.buttonPowerAnim1 = Obj("power1Button", canvas, true, typeof(Animator)).GetComponent<Animator>();
+            n.buttonPowerAnim2 = Obj("power2Button", canvas, true, typeof(Animator)).GetComponent<Animator>();
+            n.buttonPowerAnim3 = Obj("power3Button", canvas, true, typeof(Animator)).GetComponent<Animator>();
+            n.backtory = Obj("backtory").Add<myBacktory>();
+            n.dbId = "5a41ee85c7501400013a6a4a";
+            n.avatarSprites = Sprites(4);
+            n.avatarLoseSprites = Sprites(4);
+            n.avatarImage1 = Obj("avatar", canvas, true, typeof(Image)).GetComponent<Image>();
+            n.avatarImageEnd = Obj("avatarEnd", end, true, typeof(Image)).GetComponent<Image>();
+            n.endPage = end;
+            n.cd3 = Panel("cd3", canvas);
+            n.cd2 = Panel("cd2", canvas);
+            n.cd1 = Panel("cd1", canvas);
+            n.cdStart = Panel("cdStart", canvas);
+            n.endEffect = Panel("endEffect", end);
+            n.prizeUI = Panel("prizeUI", end);
+            n.lbID = "nado";
+            n.kingAudio = Audio("kingAudio");
+            n.girlAudio = Audio("girlAudio");
+            n.charAudio = Audio("charAudio");
+            n.kingClips = Clips("king", 3);
+            n.girlClips = Clips("girl", 4);
+            n.charAlfaraClips = Clips("alfara", 4);
+            n.charMagarClips = Clips("magar", 4);
+            n.charVelamClips = Clips("velam", 4);
+            n.charNemikhamClips = Clips("nemikham", 4);
+            n.charAyClips = Clips("ay", 4);
+            n.winSfx = Clips("win", 4);
+            n.loseSfx = Clips("lose", 4);
+        });
+        kingAnim.Add<nadoKing>(k => k.nadoManager = race);
+    }
+}

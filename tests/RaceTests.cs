@@ -1,0 +1,98 @@
+using UnityEngine;
+using Xunit;
+
+public class RaceTests : Game
+{
+    norunMain race;
+
+    void StartRace(int myChar)
+    {
+        myBacktory.myChar = myChar;
+        Engine.Load("m_nado");
+        race = Obj("nado").GetComponent<norunMain>();
+        Send("tutor", "Close");
+    }
+
+    [Fact]
+    public void TheTutorShowsOnTheFirstVisitOnlyAndPausesTimeUntilClosed()
+    {
+        Engine.Load("m_nado");
+        Engine.Step();
+        Assert.True(Active("tutorUI"));
+        Assert.Equal(0, Time.timeScale);
+        Send("tutor", "Close");
+        Assert.Equal(1, Time.timeScale);
+        Engine.Load("m_nado");
+        Engine.Step();
+        Assert.False(Active("tutorUI"));
+    }
+
+    [Fact]
+    public void StartPutsThePlayerInLaneOneCountsDownAndTheKingNeverFacesTheSameLaneTwice()
+    {
+        StartRace(2);
+        Wait(0.9f);
+        Assert.True(Active("cd3"));
+        Assert.Equal(new[] { 0, 1, 3 }, new[] { race.rndChar2, race.rndChar3, race.rndChar4 });
+        Assert.True(Active("runner1_2"));
+        Assert.False(Active("runner1_0"));
+        Wait(3.2f);
+        Assert.Equal("run", Obj("runner1_2").GetComponent<Animator>().state);
+        float lane = -5;
+        for (int i = 0; i < 6; i++)
+        {
+            Wait(2);
+            Assert.NotEqual(lane, lane = Obj("king").transform.position.y);
+        }
+    }
+
+    [Fact]
+    public void TappingWinsTheRace()
+    {
+        StartRace(1);
+        Wait(4.1f);
+        for (int i = 0; i < 150 && !Active("endPage"); i++)
+        {
+            Send("nado", "RunButton");
+            Wait(0.05f);
+        }
+        Assert.True(X("runner1") < -9.2f);
+        Assert.Equal("!ﻯﺩﺮﺑ", Text("endText"));
+        Assert.Equal(1, PlayerPrefs.GetInt("firstWin"));
+        Assert.Equal(100, PlayerPrefs.GetInt("coins"));
+        Assert.Equal(10, PlayerPrefs.GetInt("xp"));
+        Assert.Equal(12 - int.Parse(Text("scoreText")) / 100, PlayerPrefs.GetInt("trophy"));
+        Assert.True(ghasrManager.wonGame);
+    }
+
+    [Fact]
+    public void WaitingLosesTheRaceAndTrophiesNeverGoBelowZero()
+    {
+        PlayerPrefs.SetInt("trophy", 2);
+        StartRace(0);
+        Wait(120);
+        Assert.True(Active("endPage"));
+        Assert.Equal("!ﻰﺘﺧﺎﺑ", Text("endText"));
+        Assert.Equal(0, PlayerPrefs.GetInt("trophy"));
+        Assert.False(ghasrManager.wonGame);
+    }
+
+    [Fact]
+    public void TheKingsPullDragsThePlayerBackUnlessHolding()
+    {
+        PlayerPrefs.SetInt("firstWin", 1);
+        PlayerPrefs.SetInt("secondWin", 1);
+        StartRace(0);
+        Wait(4.1f);
+        while (Obj("king").transform.position.y != 0) Wait(2);
+        Wait(1.05f);
+        Assert.True(race.canPull);
+        float x = X("runner1");
+        Wait(0.5f);
+        Assert.Equal(x + (2 - 0.3f) * 0.5f, X("runner1"), 1);
+        Send("nado", "Hold");
+        x = X("runner1");
+        Wait(0.3f);
+        Assert.Equal(x, X("runner1"), 2);
+    }
+}
