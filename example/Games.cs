@@ -94,3 +94,58 @@ public static partial class Scenes
         kingAnim.Add<nadoKing>(k => k.nadoManager = race);
     }
 }
+
+public static partial class Scenes
+{
+    static GameObject TilePlayer(string name, float x)
+    {
+        var player = Obj(name, null, true, typeof(Animator));
+        player.transform.position = new Vector3(x, 0, 0);
+        player.GetComponent<Animator>().AddEvent("jump", 0.2f, "StartMove").AddEvent("jump", 0.5f, "EndMove");
+        return player;
+    }
+
+    /// <summary>The tile game: four rows of three blocks, then the goal row of one.</summary>
+    static void Tiles()
+    {
+        var canvas = Common();
+        var soosi = Engine.Prefab(Obj("soosi"));
+        var reward = Engine.Prefab(Obj("reward"));
+        var rows = new Transform[5];
+        for (int r = 0; r < 5; r++)
+        {
+            rows[r] = Obj("row" + (r + 1)).transform;
+            int n = r < 4 ? 3 : 1;
+            for (int i = 0; i < n; i++)
+            {
+                var b = Obj("block", rows[r].gameObject, true, typeof(BoxCollider), typeof(MeshRenderer), typeof(Animator));
+                b.transform.position = new Vector3(n == 1 ? 0 : 2 * i - 2, 2 * (r + 1), 0);
+                b.Add<block>(k =>
+                {
+                    k.soosi = soosi;
+                    k.rewardPrefab = reward;
+                    k.losePrefab = soosi;
+                });
+            }
+        }
+        var end = Panel("endMenu", canvas);
+        var player1 = TilePlayer("player1", -1);
+        var player2 = TilePlayer("player2", 1);
+        player1.Add<animEventRisk1>();
+        player2.Add<animEventRisk2>();
+        Obj("manager").Add<mini6>(m =>
+        {
+            m.rows = rows;
+            m.player1 = player1.transform;
+            m.player2 = player2.transform;
+            m.player1Anim = player1.GetComponent<Animator>();
+            m.player2Anim = player2.GetComponent<Animator>();
+            m.soosiPrefab = soosi;
+            m.reward1Text = Label("reward1", canvas, "0");
+            m.reward2Text = Label("reward2", canvas, "0");
+            m.endMenu = end;
+            m.player1Won = Panel("player1Won", end);
+            m.player2Won = Panel("player2Won", end);
+        });
+    }
+}

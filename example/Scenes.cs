@@ -17,6 +17,7 @@ public static partial class Scenes
         Engine.Scenes["cave"] = Cave;
         Engine.Scenes["abr"] = Abr;
         Engine.Scenes["m_nado"] = Race;
+        Engine.Scenes["mini6"] = Tiles;
     }
 
     public static GameObject TryFind(string name) =>

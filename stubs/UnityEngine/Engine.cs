@@ -168,6 +168,7 @@ namespace UnityEngine
             var source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<object, object>();
             var copy = Copy(source, map);
+            copy.name += "(Clone)";
             foreach (var c in map.Values.OfType<Component>())
                 foreach (var f in Fields(c.GetType()))
                     if (f.GetValue(c) is object v && map.TryGetValue(v, out var mapped)) f.SetValue(c, mapped);
