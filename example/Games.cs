@@ -149,3 +149,65 @@ public static partial class Scenes
         });
     }
 }
+
+public static partial class Scenes
+{
+    static Animator Animated(string name, GameObject parent = null, params System.Type[] more) =>
+        Obj(name, parent, true, new[] { typeof(Animator) }.Concat(more).ToArray()).GetComponent<Animator>();
+
+    /// <summary>The rope game: the girl gets angry at the start of her angry clip and calms down 0.6 s into her pull.</summary>
+    static void Rope()
+    {
+        var canvas = GameCommon();
+        var chars = Obj("chars");
+        for (int i = 0; i < 4; i++) Animated("ropeChar" + i, chars);
+        var girl = Animated("girl", null, typeof(Spine.Unity.SkeletonAnimator));
+        girl.AddEvent("motaka_asabani", 0, "StartAngry").AddEvent("motaka_keshidan", 0.6f, "EndAngry");
+        var end = Panel("endMenu", canvas);
+        var game = Obj("motakka").Add<motakka>(m =>
+        {
+            m.chars = chars.transform;
+            m.girl = girl.transform;
+            m.motaka = Animated("motaka").transform;
+            m.endText = Label("endText", end);
+            m.prizeText = Label("prizeText", end);
+            m.trophyText = Label("trophyText", end);
+            m.xpText = Label("xpText", end);
+            m.plus = Panel("plus", canvas);
+            m.buttonPowerAnim1 = Animated("power1Button", canvas);
+            m.buttonPowerAnim2 = Animated("power2Button", canvas);
+            m.buttonPowerAnim3 = Animated("power3Button", canvas);
+            m.barAnim = Animated("bar", canvas, typeof(Spine.Unity.SkeletonAnimator));
+            m.avatarImage1 = Obj("avatar", null, true, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+            m.avatarImageEnd = Obj("avatarEnd", end, true, typeof(Image)).GetComponent<Image>();
+            m.avatarSprites = Sprites(4);
+            m.avatarLoseSprites = Sprites(4);
+            m.endMenu = end;
+            m.cd3 = Panel("cd3", canvas);
+            m.cd2 = Panel("cd2", canvas);
+            m.cd1 = Panel("cd1", canvas);
+            m.cdStart = Panel("cdStart", canvas);
+            m.backtory = Obj("backtory").Add<myBacktory>();
+            m.girlAudio = Audio("girlAudio");
+            m.charAudio = Audio("charAudio");
+            m.girlStartClips = Clips("girlStart", 3);
+            m.girlLoseClips = Clips("girlLose", 3);
+            m.girlWinClips = Clips("girlWin", 3);
+            m.tekanmadeClips = Clips("tekanmade", 4);
+            m.arambashClips = Clips("arambash", 4);
+            m.oftadamClips = Clips("oftadam", 4);
+            m.fararClips = Clips("farar", 4);
+            m.zannemikhamClips = Clips("zannemikham", 4);
+            m.biapaeinClip = Clip("biapaein");
+            m.dbId = "5a41ee85c7501400013a6a4a";
+            m.lbId = "motakka";
+        });
+        girl.gameObject.Add<motakkhaGirl>(g => g.motakka = game);
+        for (int i = 0; i < 2; i++)
+        {
+            var cloud = Obj("cloud" + i);
+            cloud.transform.position = new Vector3(-10 + 12 * i, 5, 0);
+            cloud.Add<motakkaAbr>(a => a.speed = 1);
+        }
+    }
+}

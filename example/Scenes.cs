@@ -18,6 +18,7 @@ public static partial class Scenes
         Engine.Scenes["abr"] = Abr;
         Engine.Scenes["m_nado"] = Race;
         Engine.Scenes["mini6"] = Tiles;
+        Engine.Scenes["motakka"] = Rope;
     }
 
     public static GameObject TryFind(string name) =>
