@@ -116,6 +116,10 @@ public static partial class Scenes
             m.myText = Panel("myText", canvas);
             m.video = Panel("video", canvas);
         });
+        Obj("logo", null, true, typeof(SpriteRenderer)).Add<RendererSortingLayer>(r => r.SortLayer = 5);
+        Obj("menuGirl", null, true, typeof(Animator)).Add<mainAnimPlayer>(a => a.animName = "idle");
+        Obj("torch", null, true, typeof(Animator)).Add<animPlayer>(a => a.animName = "fire");
+        Panel("splash", canvas, true).Add<destroy>();
         var page = Panel("charsPage", canvas, true);
         var chars = Enumerable.Range(1, 4).Select(i => Obj("char" + i, page, true, typeof(RectTransform), typeof(SkeletonGraphic))).ToArray();
         for (int i = 0; i < 4; i++) chars[i].transform.position = new Vector3(300 * i, 0, 0);

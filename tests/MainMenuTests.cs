@@ -131,3 +131,20 @@ public class MainMenuTests : Game
         Assert.Equal(800, PlayerPrefs.GetFloat("Money"));
     }
 }
+
+public class HelperTests : Game
+{
+    [Fact]
+    public void SmallHelpersSetTheSortingOrderPlayTheirStateAndRemoveTheSplashAfterTwoSeconds()
+    {
+        Engine.Load("m_main");
+        Wait(0.1f);
+        Assert.Equal(5, Obj("logo").GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal("idle", Obj("menuGirl").GetComponent<Animator>().state);
+        Assert.Equal("fire", Obj("torch").GetComponent<Animator>().state);
+        Wait(1.8f);
+        Assert.NotNull(Scenes.TryFind("splash"));
+        Wait(0.2f);
+        Assert.Null(Scenes.TryFind("splash"));
+    }
+}
