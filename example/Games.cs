@@ -211,3 +211,75 @@ public static partial class Scenes
         }
     }
 }
+
+public static partial class Scenes
+{
+    /// <summary>The six words of the word duel, as its buttons show them at the start and in the order PlayWordAudio reads them.</summary>
+    public static readonly string[] DuelWords = { "ﭗﯿﺗ ﺵﻮﺧ", "ﻖﻤﺣﺍ", "ﺎﺒﯾﺯ", "ﺖﺷﺯ", "ﺵﻮﻫﺎﺑ", "ﻕﺎﭼ" };
+
+    /// <summary>The word duel: the characters walk in from x 20; each word button is its own Text.</summary>
+    static void Duel()
+    {
+        var canvas = GameCommon();
+        var chars = Obj("duelChars");
+        chars.transform.localPosition = new Vector3(20, 0, 0);
+        for (int i = 0; i < 4; i++) Animated("duelChar" + i, chars, typeof(Spine.Unity.SkeletonAnimator));
+        var words = Panel("wordsPage", canvas);
+        var buttons = Enumerable.Range(0, 6).Select(i => Label("word" + i, words, DuelWords[i]).Also(t => t.transform.position = new Vector3(100 * i, -200, 0))).ToArray();
+        var bar = Panel("bar", canvas, true);
+        var end = Panel("endMenu", canvas);
+        Obj("duel").Add<eshghoolaneh>(e =>
+        {
+            e.lbId = "eshghoolaneh";
+            e.chars = chars.transform;
+            e.king = Obj("king").transform;
+            e.bar = bar.transform;
+            e.sentencePos = Panel("sentencePos", canvas, true).Also(p => p.transform.position = new Vector3(0, 200, 0)).transform;
+            e.kingAnim = Animated("kingAnim");
+            e.girlAnim = Animated("girlAnim");
+            e.speed = 1;
+            e.scoreText = Label("scoreText", canvas);
+            e.hudNameText = Label("hudNameText", canvas);
+            e.trophyText = Label("trophyText", end);
+            e.xpText = Label("xpText", end);
+            e.prizeText = Label("prizeText", end);
+            e.buttons = buttons.Select(b => b.transform).ToArray();
+            e.buttonTexts = buttons;
+            e.sentence1 = Panel("sentence1", canvas);
+            e.sentence2 = Panel("sentence2", canvas);
+            e.sentenceMove = Label("sentenceMove", canvas).gameObject;
+            e.wordsPage = words;
+            e.sentenceBlob = Panel("sentenceBlob", canvas);
+            e.music = Audio("music");
+            e.button = Audio("buttonSound");
+            e.coin = Audio("coinSound");
+            e.buttonPowerAnim1 = Animated("power1Button", canvas);
+            e.buttonPowerAnim2 = Animated("power2Button", canvas);
+            e.buttonPowerAnim3 = Animated("power3Button", canvas);
+            e.endMenu = end;
+            e.avatarSprites = Sprites(4);
+            e.avatarLoseSprites = Sprites(4);
+            e.avatarImage = Obj("avatar", canvas, true, typeof(Image)).GetComponent<Image>();
+            e.avatarImageEnd = Obj("avatarEnd", end, true, typeof(Image)).GetComponent<Image>();
+            e.backtory = Obj("backtory").Add<myBacktory>();
+            e.dbId = "5a41ee85c7501400013a6a4a";
+            e.girlAudio = Audio("girlAudio");
+            e.charAudio = Audio("charAudio");
+            e.girlHappyClip = Clip("girlHappy");
+            e.girlSadClip = Clip("girlSad");
+            e.ahmaghClips = Clips("ahmagh", 4);
+            e.bahooshClips = Clips("bahoosh", 4);
+            e.chaghClips = Clips("chagh", 4);
+            e.khoshtipClips = Clips("khoshtip", 4);
+            e.zeshtClips = Clips("zesht", 4);
+            e.zibaClips = Clips("ziba", 4);
+            e.zanNemikhamClips = Clips("zanNemikham", 4);
+            e.magarZoorClips = Clips("magarZoor", 4);
+            e.words = DuelWords;
+            e.indexTransform = Panel("index", bar, true).transform;
+            e.fillR = Panel("fillR", bar, true).transform;
+            e.fillL = Panel("fillL", bar, true).transform;
+            e.timerHand = Panel("timerHand", canvas, true).transform;
+        });
+    }
+}

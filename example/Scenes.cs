@@ -19,6 +19,7 @@ public static partial class Scenes
         Engine.Scenes["m_nado"] = Race;
         Engine.Scenes["mini6"] = Tiles;
         Engine.Scenes["motakka"] = Rope;
+        Engine.Scenes["eshghoolaneh"] = Duel;
     }
 
     public static GameObject TryFind(string name) =>

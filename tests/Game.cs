@@ -16,6 +16,7 @@ public abstract class Game
         mainManager.appOpen = false;
         myBacktory.isLogin = false;
         myBacktory.myChar = 0;
+        myBacktory.power1Active = myBacktory.power2Active = myBacktory.power3Active = false;
         myTapsell.available = false;
         ghasrManager.wonGame = ghasrManager.seenRegPopup = ghasrManager.seenRatePopup = ghasrManager.seenSpecialOffer = false;
         ghasrManager.lastCharX = 0;

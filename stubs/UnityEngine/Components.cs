@@ -9,23 +9,29 @@ namespace UnityEngine
 {
     public class Sprite : Object { }
     public class Texture2D : Object { }
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        public float length = 1;
+    }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying { get; private set; }
+        bool playing;
+        double started;
+        public bool isPlaying => playing && (loop || clip == null || Time.now - started < clip.length);
         /// <summary>Every clip played, in order.</summary>
         public readonly List<AudioClip> Played = new List<AudioClip>();
 
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
+            started = Time.now;
             Played.Add(clip);
         }
 
-        public void Stop() => isPlaying = false;
+        public void Stop() => playing = false;
         public void PlayOneShot(AudioClip c) => Played.Add(c);
     }
 
