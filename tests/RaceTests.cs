@@ -96,3 +96,43 @@ public class RaceTests : Game
         Assert.Equal(x, X("runner1"), 2);
     }
 }
+
+public class RacePowerTests : Game
+{
+    [Fact]
+    public void PowersShieldFreezeAndDoubleForTheirTimeThenTheirButtonsHide()
+    {
+        PlayerPrefs.SetInt("firstWin", 1);
+        PlayerPrefs.SetInt("secondWin", 1);
+        myBacktory.power1Active = myBacktory.power2Active = myBacktory.power3Active = true;
+        Engine.Load("m_nado");
+        Send("tutor", "Close");
+        Wait(4.1f);
+        Send("nado", "Power2X");
+        while (Obj("king").transform.position.y == 0) Wait(0.5f);
+        float x = X("runner1");
+        Send("nado", "RunButton");
+        Assert.Equal(x - 0.2f, X("runner1"), 3);
+        Wait(4);
+        Assert.False(Active("power3Button"));
+
+        Send("nado", "Power2");
+        Wait(1 / 60f);
+        while (Obj("king").transform.position.y == 1) Wait(0.1f);
+        float rival = X("runner2");
+        Wait(0.1f);
+        Assert.Equal(rival, X("runner2"), 3);
+        Assert.Equal("chasb", Obj("runner2_1").GetComponent<Animator>().state);
+        Wait(6);
+        Assert.False(Active("power2Button"));
+        Assert.NotEqual(rival, X("runner2"));
+
+        Send("nado", "Power1");
+        while (Obj("king").transform.position.y != 0) Wait(0.5f);
+        x = X("runner1");
+        Send("nado", "RunButton");
+        Assert.Equal(x, X("runner1"), 3);
+        Wait(10);
+        Assert.False(Active("power1Button"));
+    }
+}

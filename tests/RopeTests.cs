@@ -60,4 +60,44 @@ public class RopeTests : Game
         Assert.Equal(12.5f, X("cloud0"), 1);
         Assert.Equal(-0.5f, X("cloud1"), 1);
     }
+
+    [Fact]
+    public void HoldingThroughPullsDrainsTheBarUntilItLosesBelowMinusOnePointEight()
+    {
+        StartGame();
+        Send("motakka", "Hold");
+        Assert.Equal(1, Obj("motaka").GetComponent<Animator>().GetInteger("power"));
+        Wait(1);
+        Assert.Equal(-1.0f, Bar, 1);
+        Assert.False(game.isAngry && Active("endMenu"));
+        Wait(1.2f);
+        Assert.True(Bar < -1.8f);
+        Wait(3.1f);
+        Assert.True(Active("endMenu"));
+        Assert.Equal("!ﻰﺘﺧﺎﺑ", Text("endText"));
+    }
+
+    [Fact]
+    public void PowersDoubleTapsFillTheBarAndStopThePulls()
+    {
+        myBacktory.power1Active = myBacktory.power2Active = myBacktory.power3Active = true;
+        StartGame();
+        Send("motakka", "ButtonPower3");
+        Send("motakka", "ButtonPower1");
+        float before = Bar;
+        Send("motakka", "ButtonL");
+        Assert.Equal(before + 0.08f, Bar, 3);
+        Send("motakka", "ButtonPower2");
+        Assert.Equal(before + 0.78f, Bar, 3);
+        Assert.False(Active("power2Button"));
+        Wait(4.9f);
+        Assert.False(Active("endMenu"));
+        Assert.False(game.isAngry);
+        Wait(0.2f);
+        Assert.False(Active("power1Button"));
+        Assert.False(Active("power3Button"));
+        Assert.Equal("motaka_idle", Obj("girl").GetComponent<Animator>().state);
+        Wait(6);
+        Assert.True(Active("endMenu"));
+    }
 }
