@@ -26,6 +26,12 @@ public abstract class Game
         Scenes.Register();
     }
 
+    static System.Net.HttpListener service;
+    protected static readonly int ServicePort = 5600 + System.Environment.ProcessId % 300;
+
+    /// <summary>Starts the leaderboard web service's replacement on this machine, once for all tests.</summary>
+    protected static void StartService() => service ??= LeaderboardServer.Start(ServicePort);
+
     protected static GameObject Obj(string name) => Scenes.Find(name);
     protected static bool Active(string name) => Obj(name).activeInHierarchy;
     protected static string Text(string name) => Obj(name).GetComponent<Text>().text;

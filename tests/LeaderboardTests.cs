@@ -3,13 +3,10 @@ using Xunit;
 
 public class LeaderboardTests : Game
 {
-    static readonly int port = 5600 + System.Environment.ProcessId % 300;
-    static System.Net.HttpListener server;
-
     public LeaderboardTests()
     {
-        server ??= LeaderboardServer.Start(port);
-        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://=http://127.0.0.1:" + port + "/");
+        StartService();
+        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://=http://127.0.0.1:" + ServicePort + "/");
         Engine.Load("ghasr");
         Engine.Step();
     }

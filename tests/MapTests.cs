@@ -26,4 +26,23 @@ public class MapTests : Game
         Wait(0.1f);
         Assert.Equal("m_main", Application.loadedLevelName);
     }
+
+    [Fact]
+    public void WhileTheCheckAnswersRetryHidesAndPollingGoesOnEveryFiveSeconds()
+    {
+        StartService();
+        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://www.google.com/=http://127.0.0.1:" + ServicePort + "/");
+        myBacktory.isLogin = true;
+        Engine.Load("M_Map");
+        Send("connectionChecker", "Retry");
+        Assert.True(Active("retry"));
+        Wait(0.02f);
+        Assert.False(Active("retry"));
+        Wait(4.9f);
+        System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://www.google.com/=http://127.0.0.1:9/");
+        Assert.True(myBacktory.isLogin);
+        Wait(0.2f);
+        Assert.False(myBacktory.isLogin);
+        Assert.True(Active("noConnection"));
+    }
 }
