@@ -283,3 +283,65 @@ public static partial class Scenes
         });
     }
 }
+
+public static partial class Scenes
+{
+    public static readonly string[] FeatureTypes = { "stone", "stone", "trap", "trap", "hole", "hole" };
+
+    static GameObject Sprite(string name, GameObject parent = null, bool shown = false)
+    {
+        var g = Obj(name, parent, true, typeof(SpriteRenderer));
+        g.GetComponent<SpriteRenderer>().enabled = shown;
+        return g;
+    }
+
+    static GameObject FootballPlayer(string tag, bool left)
+    {
+        var player = Obj(tag, null, true, typeof(AudioSource));
+        player.tag = tag;
+        Obj(tag + "Indicator", player);
+        player.Add<playerScript>(p => p.leftplayer = left);
+        return player;
+    }
+
+    /// <summary>The board football game: a 5 x 8 board, cell (row, column) at x = column, y = -row.</summary>
+    static void Football()
+    {
+        var canvas = Common();
+        var rows = Enumerable.Range(0, 5).Select(r => new worldController.Row
+        {
+            Coloumn = Enumerable.Range(0, 8).Select(c => Obj("cell" + r + c, null, true, typeof(MeshRenderer)).Also(g =>
+            {
+                g.transform.position = new Vector3(c, -r, 0);
+                g.GetComponent<MeshRenderer>().enabled = false;
+            })).ToArray(),
+        }).ToArray();
+        var left = FootballPlayer("leftPlayer", true);
+        var right = FootballPlayer("rightPlayer", false);
+        left.transform.position = new Vector3(0, -2, 0);
+        right.transform.position = new Vector3(7, -2, 0);
+        var features = Obj("features").Add<FeatureManager>(f => f.features =
+            FeatureTypes.Select((t, i) => Sprite(t + i).Also(g => g.Add<FeatureItem>(item => item.type = t))).ToArray());
+        Obj("world", null, true, typeof(AudioSource)).Add<worldController>(w =>
+        {
+            w.featureManager = features.gameObject;
+            w.ArrowSprites = new[] { "left", "up", "down", "right" }.Select(d => Engine.Prefab(Obj("arrow_" + d))).ToArray();
+            w.selectedButtonsShowPanelLeft = Panel("showLeft", canvas, true).Also(p => { for (int i = 0; i < 3; i++) Panel("slotLeft" + i, p, true); });
+            w.selectedButtonsShowPanelRight = Panel("showRight", canvas, true).Also(p => { for (int i = 0; i < 3; i++) Panel("slotRight" + i, p, true); });
+            w.ball = Obj("ball", null, true, typeof(Animator), typeof(SpriteRenderer)).Also(b => b.Add<ballScript>());
+            w.ball.GetComponent<SpriteRenderer>().enabled = false;
+            w.StatusText = Label("statusText", canvas).gameObject;
+            w.leftScore = Label("leftScore", canvas, "0").gameObject;
+            w.rightScore = Label("rightScore", canvas, "0").gameObject;
+            w.rows = rows;
+            w.leftGoal = Obj("leftGoal").Also(g => g.transform.position = new Vector3(-1, -2, 0)).transform;
+            w.rightGoal = Obj("rightGoal").Also(g => g.transform.position = new Vector3(8, -2, 0)).transform;
+            w.trapLeft = Sprite("trapLeft");
+            w.trapRight = Sprite("trapRight");
+            w.kick = Clip("kick");
+            w.goal = Clip("goal");
+            w.trap = Clip("trap");
+            w.ItemTime = 3;
+        });
+    }
+}

@@ -20,6 +20,7 @@ public static partial class Scenes
         Engine.Scenes["mini6"] = Tiles;
         Engine.Scenes["motakka"] = Rope;
         Engine.Scenes["eshghoolaneh"] = Duel;
+        Engine.Scenes["football"] = Football;
     }
 
     public static GameObject TryFind(string name) =>
