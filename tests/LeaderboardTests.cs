@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,10 +31,12 @@ public class LeaderboardTests : Game
         Assert.Equal(name, PlayerPrefs.GetString("userName"));
         Assert.NotEqual("", PlayerPrefs.GetString("userId"));
         Assert.False(Active("registerUI"));
-        Send("leaderboardApi", "TryShowLB");
+        Obj("lbManager").SetActive(true);
         Wait(0.1f);
-        Assert.Contains(name, new[] { Text("name0"), Text("name1"), Text("name2") });
-        Assert.NotEqual("-", Text("myRank"));
+        int row = Enumerable.Range(0, 8).First(i => Text("name" + i) == name);
+        Assert.Equal("42", Text("score" + row));
+        Assert.Equal("" + (row + 1), Text("rank" + row));
+        Assert.Equal("" + (row + 1), Text("myRank"));
         Assert.Equal("-", Text("name7"));
     }
 

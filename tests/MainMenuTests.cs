@@ -59,6 +59,8 @@ public class MainMenuTests : Game
         Assert.False(Active("lock2"));
         Assert.True(Active("lock1"));
         Send("LevelUI", "NextChar");
+        Wait(1);
+        Assert.InRange(Obj("charsPage").GetComponent<RectTransform>().anchoredPosition.x, -300, -299);
         Assert.Equal(2, myBacktory.myChar);
         Assert.Equal("lose", Obj("char3").GetComponent<SkeletonGraphic>().AnimationState.tracks[0]);
         Send("LevelUI", "GotoMain");
