@@ -51,7 +51,7 @@ public static partial class Scenes
             l.registerPopup = register;
             l.loadingPage = Panel("lbLoading", canvas);
         });
-        var web = Panel("webBoard", canvas);
+        var web = Panel("webBoard", boards, true);
         Obj("leaderboardApi").Add<LeaderboardApi>(a =>
         {
             a.DeveloperToken = "developer-token";

@@ -164,7 +164,10 @@ namespace UnityEngine
             Vector3 world = position;
             parentTransform?.children.Remove(this);
             parentTransform = p;
-            if (p == null) Engine.roots.Add(gameObject);
+            if (p == null)
+            {
+                if (!Engine.roots.Contains(gameObject)) Engine.roots.Add(gameObject);
+            }
             else
             {
                 Engine.roots.Remove(gameObject);
