@@ -45,7 +45,7 @@ public static partial class Scenes
             n.char3 = Runner("runner3", 2);
             n.char4 = Runner("runner4", 3);
             n.king = king.transform;
-            n.girlAnim = Obj("girl", null, true, typeof(Animator)).GetComponent<Animator>();
+            n.girlAnim = Animated("girl", null);
             n.speed = new[] { -0.3f, -0.6f, -0.6f, -0.6f };
             n.kingPos = new[] { 0f, 1f, 2f, 3f };
             n.speedRun = -0.6f;
@@ -61,9 +61,9 @@ public static partial class Scenes
             n.tashvigh = Audio("tashvigh");
             n.start = Audio("startSound");
             n.music = Audio("music");
-            n.buttonPowerAnim1 = Obj("power1Button", canvas, true, typeof(Animator)).GetComponent<Animator>();
-            n.buttonPowerAnim2 = Obj("power2Button", canvas, true, typeof(Animator)).GetComponent<Animator>();
-            n.buttonPowerAnim3 = Obj("power3Button", canvas, true, typeof(Animator)).GetComponent<Animator>();
+            n.buttonPowerAnim1 = Animated("power1Button", canvas);
+            n.buttonPowerAnim2 = Animated("power2Button", canvas);
+            n.buttonPowerAnim3 = Animated("power3Button", canvas);
             n.backtory = Obj("backtory").Add<myBacktory>();
             n.dbId = "5a41ee85c7501400013a6a4a";
             n.avatarSprites = Sprites(4);
