@@ -455,6 +455,11 @@ public class norunMain : MonoBehaviour
 
     void EndLose()
     {
+        // The race ends once: a runner finishing after it has ended changes nothing.
+        if (!started)
+        {
+            return;
+        }
         // The trophy loss grows with time. Score rises 20 per second, so a loss after 30 s gives
         // -4 - floor(600/150) = -8.
         plusScore = -4 - Mathf.FloorToInt(score / 150);

@@ -78,6 +78,26 @@ public class RaceTests : Game
     }
 
     [Fact]
+    public void TwoRivalsFinishingInTheSameFrameLoseTheRaceOnce()
+    {
+        PlayerPrefs.SetInt("trophy", 50);
+        StartRace(0);
+        Wait(10);
+        foreach (var rival in new[] { "runner2", "runner3" })
+        {
+            var t = Obj(rival).transform;
+            t.position = new Vector3(-9.3f, t.position.y, t.position.z);
+        }
+        var log = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        Wait(0.1f);
+        System.Console.SetOut(console);
+        Assert.Equal(50 + int.Parse(Text("trophyText")), PlayerPrefs.GetInt("trophy"));
+        Assert.Single(log.ToString().Split('\n'), line => line.Contains("result:lose:nado"));
+    }
+
+    [Fact]
     public void TheKingsPullDragsThePlayerBackUnlessHolding()
     {
         PlayerPrefs.SetInt("firstWin", 1);
