@@ -20,7 +20,9 @@ public static partial class Scenes
         return canvas;
     }
 
-    static AudioSource Audio(string name) => Obj(name, null, true, typeof(AudioSource)).GetComponent<AudioSource>();
+    // A scene's source holds a clip of its own name; music loops.
+    static AudioSource Audio(string name, bool loop = false) =>
+        Obj(name, null, true, typeof(AudioSource)).GetComponent<AudioSource>().Also(a => { a.clip = Clip(name); a.loop = loop; });
 
     static Transform Runner(string name, float lane)
     {
@@ -60,7 +62,7 @@ public static partial class Scenes
             n.prizeText = Label("prizeText", end);
             n.tashvigh = Audio("tashvigh");
             n.start = Audio("startSound");
-            n.music = Audio("music");
+            n.music = Audio("music", true);
             n.buttonPowerAnim1 = Animated("power1Button", canvas);
             n.buttonPowerAnim2 = Animated("power2Button", canvas);
             n.buttonPowerAnim3 = Animated("power3Button", canvas);
@@ -250,7 +252,7 @@ public static partial class Scenes
             e.sentenceMove = Label("sentenceMove", canvas).gameObject;
             e.wordsPage = words;
             e.sentenceBlob = Panel("sentenceBlob", canvas);
-            e.music = Audio("music");
+            e.music = Audio("music", true);
             e.button = Audio("buttonSound");
             e.coin = Audio("coinSound");
             e.buttonPowerAnim1 = Animated("power1Button", canvas);

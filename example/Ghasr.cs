@@ -91,17 +91,20 @@ public static partial class Scenes
                 g.descText = popUpText;
                 g.lockObject = locks[id];
                 g.lbManager = lb;
-                g.lbId = g.lbIdDaily = g.lbIdWeekly = "board1";
-                g.lbIdMonthly = "board1";
+                g.lbId = "all";
+                g.lbIdDaily = "daily";
+                g.lbIdWeekly = "weekly";
+                g.lbIdMonthly = "monthly";
             });
         }
 
         var coinAnim = Obj("coinAnim", null, false, typeof(Animator));
         Guard("guard", null, 90, control).coinAnim = coinAnim.GetComponent<Animator>();
+        // Left of the start, where a walk from there meets it (the coin guard knocks the player back).
         var chah = Obj("chah");
-        chah.transform.position = new Vector3(105, 0, 0);
+        chah.transform.position = new Vector3(5, 0, 0);
         chah.Add<chahManager>();
-        Guard("chahGuard", chah, 105, control).isChah = true;
+        Guard("chahGuard", chah, 5, control).isChah = true;
 
         var exit = Obj("exit").Add<exitGhasr>();
         var confirm = Panel("confirmUI", canvas);

@@ -33,19 +33,21 @@ public static class Program
     {
         var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#")) return;
+        // show and tap name an object by the whole rest of the line ("Main Camera").
+        var rest = string.Join(" ", words.Skip(1));
         switch (words[0])
         {
             case "load": Engine.Load(words[1]); break;
             case "wait": Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "send": Scenes.Find(words[1]).SendMessage(words[2].Split(' ')[0], Arg(words[2].Split(' ', 2).ElementAtOrDefault(1))); break;
-            case "tap": Engine.Tap(Scenes.Find(words[1])); break;
+            case "tap": Engine.Tap(Scenes.Find(rest)); break;
             case "key":
                 Input.Held.Add(Enum.Parse<KeyCode>(words[1]));
                 Engine.Step();
                 Input.Held.Clear();
                 break;
             case "type": Scenes.Find(words[1]).GetComponent<InputField>().text = words.ElementAtOrDefault(2) ?? ""; break;
-            case "show": Console.WriteLine(Scenes.Show(Scenes.Find(words[1]))); break;
+            case "show": Console.WriteLine(Scenes.Show(Scenes.Find(rest))); break;
             case "prefs": foreach (var l in PlayerPrefs.Lines()) Console.WriteLine(l); break;
             case "opponent": OnlineMatch.Match.OpponentPicks(words[1]); break;
             default: Console.WriteLine("unknown command " + words[0]); break;

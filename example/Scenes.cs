@@ -36,6 +36,8 @@ public static partial class Scenes
         if (g.GetComponent<Animator>()?.state is string state) line += " state=" + state;
         var tracks = g.GetComponent<SkeletonGraphic>()?.AnimationState.tracks;
         if (tracks != null && tracks.Count > 0) line += " anim=" + string.Join(",", tracks.OrderBy(t => t.Key).Select(t => t.Value));
+        if (g.GetComponent<AudioSource>() is { isPlaying: true } audio) line += " playing=" + audio.clip.name;
+        if (g.GetComponent<Renderer>() is Renderer renderer) line += " order=" + renderer.sortingOrder;
         var p = g.transform.position;
         return line + FormattableString.Invariant($" pos={p.x:0.##},{p.y:0.##}");
     }

@@ -34,7 +34,7 @@ public class CastleWalkTests : Game
         Assert.InRange(ghasrManager.lastCharX, 23.4f, 23.6f);
         Assert.Equal("game 0", Text("levelTitle"));
         Assert.Equal("game 0", Text("popUpText"));
-        Assert.Equal("board1", Obj("lbManager").GetComponent<lbManager>().lbIdMonthly);
+        Assert.Equal("monthly", Obj("lbManager").GetComponent<lbManager>().lbIdMonthly);
         Assert.True(Active("enterButton"));
         Assert.True(Active("popUp"));
         Assert.True(Active("powerButton0"));
@@ -95,9 +95,8 @@ public class CastleWalkTests : Game
     {
         Engine.Load("ghasr");
         Wait(0.1f);
-        Obj("player").transform.position = new Vector3(102, 0, 0);
-        Walk(true, 0.4f);
-        Assert.Equal(98, X("player"), 2);
+        Walk(false, 1.8f);
+        Assert.Equal(12, X("player"), 2);
         Wait(2);
         Assert.Equal("dood_shodan", Obj("chahGuard").GetComponent<Animator>().state);
         Assert.False(Obj("chahGuard").GetComponent<BoxCollider>().enabled);

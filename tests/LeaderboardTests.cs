@@ -44,36 +44,44 @@ public class LeaderboardTests : Game
     [InlineData("abc", "نام کاربری تکراری است")]
     [InlineData("short", "پسورد باید حداقل 6 حرف باشد")]
     [InlineData("down", "خطا دوباره تلاش کنید")]
+    [InlineData("empty", "خطا دوباره تلاش کنید")]
     public void RegisterErrorsShowTheirMessageAndKeepThePanelOpen(string kind, string message)
     {
         string name = "taken" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
         if (kind == "abc") Register(name, "secret1");
         if (kind == "down") System.Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://=http://127.0.0.1:9/");
-        Register(name, kind == "short" ? "abc" : "secret1");
+        Register(kind == "empty" ? "" : name, kind == "short" ? "abc" : "secret1");
         Assert.True(Active("errorUI"));
         Assert.Equal(message, Text("errorText"));
         Assert.True(Active("registerUI"));
     }
 
     [Fact]
-    public void TheBacktoryBoardShowsTheTopEightAndLooksUpMyRankBelowThem()
+    public void TheDoorsFourBoardsShowTheirTopEightAndLookUpMyRankBelowThem()
     {
         PlayerPrefs.SetInt("registered", 0);
         Obj("lbManager").SetActive(true);
         Assert.True(Active("registerUI"));
-        var lb = Obj("lbManager").GetComponent<lbManager>();
-        lb.lbIdMonthly = lb.lbID = "board1";
+        Walk(true, 1.8f);
         Send("lbManager", "ShowLb");
+        Assert.Equal("kaveh", Text("lbName0"));
+        Assert.Equal("6", Text("lbMyRank"));
+        Send("lbManager", "LoadLB", 0);
         Assert.Equal("1", Text("lbRank0"));
         Assert.Equal("arash", Text("lbName0"));
         Assert.Equal("900", Text("lbScore0"));
         Assert.Equal("hamid", Text("lbName7"));
         Assert.Equal("9", Text("lbMyRank"));
-        lb.lbIdDaily = "none";
+        Send("lbManager", "LoadLB", 1);
+        Assert.Equal("nima", Text("lbName0"));
+        Assert.Equal("", Text("lbName3"));
+        Assert.Equal("2", Text("lbMyRank"));
+        Send("lbManager", "LoadLB", 2);
+        Assert.Equal("sina", Text("lbName0"));
+        Assert.Equal("0", Text("lbMyRank"));
+        Obj("lbManager").GetComponent<lbManager>().lbIdDaily = "none";
         Send("lbManager", "LoadLB", 1);
         Assert.Equal("", Text("lbName0"));
         Assert.Equal("", Text("lbMyRank"));
-        Send("lbManager", "LoadLB", 0);
-        Assert.Equal("arash", Text("lbName0"));
     }
 }

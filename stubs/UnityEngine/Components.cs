@@ -20,7 +20,7 @@ namespace UnityEngine
         public bool loop;
         bool playing;
         double started;
-        public bool isPlaying => playing && (loop || clip == null || Time.now - started < clip.length);
+        public bool isPlaying => playing && clip != null && (loop || Time.now - started < clip.length);
         /// <summary>Every clip played, in order.</summary>
         public readonly List<AudioClip> Played = new List<AudioClip>();
 

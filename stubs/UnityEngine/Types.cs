@@ -114,8 +114,10 @@ namespace UnityEngine
             {
                 if (values != null) return values;
                 var file = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-                values = !string.IsNullOrEmpty(file) && File.Exists(file)
-                    ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
+                // A missing or empty file starts with no prefs.
+                var text = !string.IsNullOrEmpty(file) && File.Exists(file) ? File.ReadAllText(file) : "";
+                values = text.Trim() != ""
+                    ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(text)
                     : new Dictionary<string, JsonElement>();
                 return values;
             }

@@ -77,6 +77,7 @@ public static class LeaderboardServer
 
     static object Register(string name, string password)
     {
+        if (name == "") return new { code = -2, message = "username required" };
         if (password.Length < 6) return new { code = -16, message = "password too short" };
         if (players.Any(p => p.name == name)) return new { code = 2, message = "username taken" };
         var player = new Player { id = Guid.NewGuid().ToString("N"), name = name, password = password };
