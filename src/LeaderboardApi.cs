@@ -81,9 +81,8 @@ public class LeaderboardApi : MonoBehaviour
                 PlayerPrefs.SetInt("registered", 1);
 
                 RegisterUI.SetActive(false);
-                // Submit and fetch start together, so the fetched board may not yet include the
-                // score just sent.
-                StartCoroutine(SubmitScore());
+                // The board is fetched once the submit has returned, so it includes the score sent.
+                yield return StartCoroutine(SubmitScore());
                 StartCoroutine(ShowLB());
 
             }
@@ -193,9 +192,7 @@ public class LeaderboardApi : MonoBehaviour
         {
             string response1 = www.text;
             Debug.Log(response1);
-            // string.Replace returns a new string; the result is discarded here, so response1 is
-            // parsed unchanged.
-            response1.Replace("null", string.Empty);
+            response1 = response1.Replace("null", string.Empty);
 
             SimpleJSON.JSONNode response = SimpleJSON.JSON.Parse(response1);
             if (int.Parse(response["code"]) == 1)

@@ -326,7 +326,7 @@ public class eshghoolaneh : MonoBehaviour {
     void RandomButtonPoses()
     {
         List<string> temp = new List<string>();
-        for(int i = 0; i < wordsArray.Count; i ++)
+        for(int i = wordsArray.Count; i > 0; i --)
         {
             int r = UnityEngine.Random.Range(0, wordsArray.Count);
             temp.Add(wordsArray[r]);

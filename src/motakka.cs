@@ -103,7 +103,9 @@ public class motakka : MonoBehaviour
         started = true;
 
 
-        Invoke("GetAngry", Random.Range(0.5f, 1.5f));
+        // A freeze pressed during the countdown starts the pull cycle itself when it ends.
+        if (!IsInvoking("EndPower3"))
+            Invoke("GetAngry", Random.Range(0.5f, 1.5f));
 
         Invoke("PlaySpeechSound", Random.Range(2.5f, 3.5f));
     }
@@ -235,10 +237,11 @@ public class motakka : MonoBehaviour
         girlAnim.CrossFade("motaka_chasb", 0);
 
         // Clears the pending pull cycle so no pull lands during the 5 s. EndPower3 restarts the
-        // cycle.
+        // cycle; a second press restarts the 5 s instead of scheduling another EndPower3.
         CancelInvoke("GetAngry");
         CancelInvoke("PullRopeAnim");
         CancelInvoke("PullRope");
+        CancelInvoke("EndPower3");
         Invoke("EndPower3", 5);
     }
     void EndPower3()

@@ -156,9 +156,8 @@ public class myTapsell : MonoBehaviour
                     Debug.Log("Expiring");
                     available = false;
                     ad = null;
-                    // An expired ad is replaced with an uncached request, which will also play it
-                    // immediately.
-                    requestAd(result.zoneId,false);
+                    // An expired ad is replaced with a cached request, which waits to be shown.
+                    requestAd(result.zoneId,true);
                 });
     }
 

@@ -81,11 +81,11 @@ public class worldController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Movement starts only once both queues are full. lockThread blocks further buttons and
-        // the see-features item. The first step of movePlayer dequeues from both queues before its
-        // first wait, so this condition is false on the next frame and the coroutine is not
-        // started a second time.
-        if (SelectedButtonsLeft.Count == leftPlayer.GetComponent<playerScript>().numOfMovesAvailable && SelectedButtonsRight.Count == rightPlayer.GetComponent<playerScript>().numOfMovesAvailable)
+        // Movement starts only once both queues are full; a grenade can leave the right queue one
+        // over its moves. lockThread blocks further buttons and the see-features item, and while
+        // movePlayer runs it keeps the coroutine from being started a second time, as when traps
+        // leave both queues at the reduced move counts.
+        if (!lockThread && SelectedButtonsLeft.Count == leftPlayer.GetComponent<playerScript>().numOfMovesAvailable && SelectedButtonsRight.Count >= rightPlayer.GetComponent<playerScript>().numOfMovesAvailable)
         {
             lockThread = true;
             StartCoroutine("movePlayer");
@@ -201,7 +201,7 @@ public class worldController : MonoBehaviour
             int buttonsToBeDeccoratedCount = 3;
             buttonsToBeDeccoratedCount = rightPlayer.GetComponent<playerScript>().numOfMovesAvailable;
 
-            if (SelectedButtonsRight.Count == buttonsToBeDeccoratedCount)
+            if (SelectedButtonsRight.Count >= buttonsToBeDeccoratedCount)
             {
                 Debug.Log("maximum moves is " + buttonsToBeDeccoratedCount.ToString());
                 return;
@@ -432,6 +432,7 @@ public class worldController : MonoBehaviour
         }
         if(shieldRound == 3){
             hasShield = false;
+            shieldRound = 0;
         }
         for (int i = 1; i <= 3; i++)
         {
@@ -1013,8 +1014,9 @@ public class worldController : MonoBehaviour
     }
 
     /// <summary>
-    /// Same easing at 1*deltaTime toward row 2, column 0 or 7. resetGame sets lastPosRow and
-    /// lastPosCol at once, so board logic uses the start cells while the sprite is still sliding.
+    /// Same easing at 1*deltaTime toward the player's cell. resetGame sets lastPosRow and
+    /// lastPosCol to row 2, column 0 or 7 at once, so the sprite slides there, and a step taken
+    /// while it is still sliding moves the target with it.
     /// </summary>
     IEnumerator playerResetAnimation(Vector3 start, bool left)
     {
@@ -1023,12 +1025,12 @@ public class worldController : MonoBehaviour
         {
             if (left)
             {
-                leftPlayer.transform.position = Vector3.Lerp(start, rows[2].Coloumn[0].gameObject.transform.position, 1*Time.deltaTime);
+                leftPlayer.transform.position = Vector3.Lerp(start, rows[leftPlayer.GetComponent<playerScript>().lastPosRow].Coloumn[leftPlayer.GetComponent<playerScript>().lastPosCol].gameObject.transform.position, 1*Time.deltaTime);
                 start = leftPlayer.transform.position;
             }
             else if (!left)
             {
-                rightPlayer.transform.position = Vector3.Lerp(start, rows[2].Coloumn[7].gameObject.transform.position, 1*Time.deltaTime);
+                rightPlayer.transform.position = Vector3.Lerp(start, rows[rightPlayer.GetComponent<playerScript>().lastPosRow].Coloumn[rightPlayer.GetComponent<playerScript>().lastPosCol].gameObject.transform.position, 1*Time.deltaTime);
                 start = rightPlayer.transform.position;
             }
 

@@ -116,6 +116,39 @@ public class FootballTests : Game
     }
 
     [Fact]
+    public void BothPlayersTrappedOnTheFirstStepTakeTheirOtherStepsOnce()
+    {
+        StartMatch();
+        Place((2, 2, 1), (3, 2, 6));
+        Moves("Left", "right", "down", "up");
+        Moves("Right", "left", "down", "up");
+        Wait(2.2f);
+        Assert.Equal((2, 1), (Player("leftPlayer").lastPosRow, Player("leftPlayer").lastPosCol));
+        Assert.Equal((2, 6), (Player("rightPlayer").lastPosRow, Player("rightPlayer").lastPosCol));
+        Assert.Equal(2, Player("leftPlayer").trapRound);
+        Assert.Equal(2, Player("rightPlayer").trapRound);
+    }
+
+    [Fact]
+    public void ASecondShieldAlsoEndsAtTheStartOfItsThirdTurn()
+    {
+        StartMatch();
+        for (int shield = 0; shield < 2; shield++)
+        {
+            Send("world", "ShieldItem");
+            Place();
+            for (int turn = 0; turn < 3; turn++)
+            {
+                if (turn == 2) Place((2, 3, 0));
+                Moves("Left", "down", "up", "down");
+                Moves("Right", "up", "down", "up");
+                Wait(2.2f);
+            }
+            Assert.True(Player("leftPlayer").isTrapped);
+        }
+    }
+
+    [Fact]
     public void AKickMovesTheBallTwoColumnsAndAKickFromTheLastTwoColumnsScores()
     {
         StartMatch();
@@ -154,5 +187,20 @@ public class FootballTests : Game
         Assert.Equal(2, Player("rightPlayer").numOfMovesAvailable);
         Assert.Equal(2, Player("rightPlayer").trapRound);
         Assert.True(Obj("trapRight").GetComponent<SpriteRenderer>().enabled);
+    }
+
+    [Fact]
+    public void AGrenadeAfterTheRightPlayerChoseDropsTheirThirdStepAndTheTurnRuns()
+    {
+        StartMatch();
+        Place();
+        Moves("Right", "up", "up", "up");
+        Send("world", "DropGrenadeItem");
+        Moves("Right", "up");
+        Moves("Left", "down", "up", "down");
+        Wait(2.2f);
+        Assert.Equal(3, Player("leftPlayer").lastPosRow);
+        Assert.Equal(0, Player("rightPlayer").lastPosRow);
+        Assert.Equal(0, Obj("showRight").transform.childCount - 3);
     }
 }

@@ -100,4 +100,24 @@ public class RopeTests : Game
         Wait(6);
         Assert.True(Active("endMenu"));
     }
+
+    [Fact]
+    public void AFreezePressedInTheCountdownAndAgainHoldsOffThePullsUntilFiveSecondsAfterTheLastPress()
+    {
+        myBacktory.power3Active = true;
+        Engine.Load("motakka");
+        Send("tutor", "Close");
+        Wait(1);
+        Send("motakka", "ButtonPower3");
+        Wait(2);
+        Send("motakka", "ButtonPower3");
+        var girl = Obj("girl").GetComponent<Animator>();
+        for (int i = 0; i < 299; i++)
+        {
+            Wait(1 / 60f);
+            Assert.Equal("motaka_chasb", girl.state);
+        }
+        Wait(0.1f);
+        Assert.Equal("motaka_idle", girl.state);
+    }
 }

@@ -140,6 +140,7 @@ namespace UnityEngine
         public void Invoke(string method, float time) => Engine.invokes.Add(new Engine.Pending { owner = this, method = method, due = Time.now + time });
         public void CancelInvoke() => Engine.invokes.RemoveAll(p => p.owner == this);
         public void CancelInvoke(string method) => Engine.invokes.RemoveAll(p => p.owner == this && p.method == method);
+        public bool IsInvoking(string method) => Engine.invokes.Exists(p => p.owner == this && p.method == method);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Start(this, routine);
         public Coroutine StartCoroutine(string method) => Engine.Start(this, (IEnumerator)Engine.Call(this, Engine.Method(GetType(), method), null));
         public static void print(object message) => Debug.Log(message);
