@@ -18,23 +18,23 @@ public class connectionChecker : MonoBehaviour {
         // No check runs at all unless myBacktory.isLogin is already true when this starts.
         if (myBacktory.isLogin)
         {
-            StartCoroutine(ConnectionChek());
+            StartCoroutine(ConnectionCheck());
         }
     }
 	
-    IEnumerator ConnectionChek()
+    IEnumerator ConnectionCheck()
     {
-        WWW url = new WWW("http://www.google.com/");
-        yield return url;
+        WWW request = new WWW("http://www.google.com/");
+        yield return request;
 
-        if (url.error == null)
+        if (request.error == null)
         {
             retryUI.SetActive(false);
 
             yield return new WaitForSeconds(5);
             // Each success starts a fresh coroutine after the wait, so one chain keeps running;
             // calling Retry while a chain is alive starts a second one.
-            StartCoroutine(ConnectionChek());
+            StartCoroutine(ConnectionCheck());
         }
         else
         {
@@ -53,7 +53,7 @@ public class connectionChecker : MonoBehaviour {
         noConnectionUI.SetActive(false);
         retryUI.SetActive(true);
 
-        StartCoroutine(ConnectionChek());
+        StartCoroutine(ConnectionCheck());
     }
 
     public void ReturnHome()
