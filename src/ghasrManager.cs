@@ -28,12 +28,12 @@ public class ghasrManager : MonoBehaviour
     public GameObject[] locks;
     public GameObject[] mainLocks;
     public TextMesh[] lockTimeerTexts;
-    int remainigSec0;
-    int remainigSec1;
-    int remainigSec2;
-    int remainigSec3;
-    int remainigSec4;
-    int remainigSec5;
+    int remainingSec0;
+    int remainingSec1;
+    int remainingSec2;
+    int remainingSec3;
+    int remainingSec4;
+    int remainingSec5;
     public string[] dbId;
     public myBacktory backtoryManager;
     public GameObject noCoinUI;
@@ -137,8 +137,8 @@ public class ghasrManager : MonoBehaviour
                     {
                         Debug.Log("is lock "+ lastT);
                         // Example: with requiredTime 3600 and the last play 600 s ago,
-                        // remainigSec0 = 3000.
-                        remainigSec0 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
+                        // remainingSec0 = 3000.
+                        remainingSec0 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
                         StartCoroutine(Timer0());
                     }
                     else
@@ -157,7 +157,7 @@ public class ghasrManager : MonoBehaviour
                     if (ConvertDateTimeToSeconds(System.DateTime.Now) - lastT < requiredTime)
                     {
                         Debug.Log("is lock " + lastT);
-                        remainigSec1 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
+                        remainingSec1 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
                         StartCoroutine(Timer1());
                     }
                     else
@@ -173,7 +173,7 @@ public class ghasrManager : MonoBehaviour
                     if (ConvertDateTimeToSeconds(System.DateTime.Now) - lastT < requiredTime)
                     {
                         Debug.Log("is lock " + lastT);
-                        remainigSec2 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
+                        remainingSec2 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
                         StartCoroutine(Timer2());
                     }
                     else
@@ -189,7 +189,7 @@ public class ghasrManager : MonoBehaviour
                     if (ConvertDateTimeToSeconds(System.DateTime.Now) - lastT < requiredTime)
                     {
                         Debug.Log("is lock " + lastT);
-                        remainigSec3 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
+                        remainingSec3 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
                         StartCoroutine(Timer3());
                     }
                     else
@@ -205,7 +205,7 @@ public class ghasrManager : MonoBehaviour
                     if (ConvertDateTimeToSeconds(System.DateTime.Now) - lastT < requiredTime)
                     {
                         Debug.Log("is lock " + lastT);
-                        remainigSec4 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
+                        remainingSec4 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
                         StartCoroutine(Timer4());
                     }
                     else
@@ -221,7 +221,7 @@ public class ghasrManager : MonoBehaviour
                     if (ConvertDateTimeToSeconds(System.DateTime.Now) - lastT < requiredTime)
                     {
                         Debug.Log("is lock " + lastT);
-                        remainigSec5 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
+                        remainingSec5 = requiredTime - System.Convert.ToInt32(ConvertDateTimeToSeconds(System.DateTime.Now) - lastT);
                         StartCoroutine(Timer5());
                     }
                     else
@@ -338,13 +338,13 @@ public class ghasrManager : MonoBehaviour
     IEnumerator Timer0()
     {
         yield return new WaitForSeconds(1);
-        remainigSec0--;
-        int remainingHours = remainigSec0 / 3600;
-        int remainingMins = (remainigSec0 % 3600) / 60;
-        int remainingSecs = (remainigSec0 % 60);
+        remainingSec0--;
+        int remainingHours = remainingSec0 / 3600;
+        int remainingMins = (remainingSec0 % 3600) / 60;
+        int remainingSecs = (remainingSec0 % 60);
 
         lockTimeerTexts[0].text = "" + remainingHours + " : " + remainingMins + " : " + remainingSecs;
-        if (remainigSec0 > 0)
+        if (remainingSec0 > 0)
         {
             StartCoroutine(Timer0());
         }
@@ -359,13 +359,13 @@ public class ghasrManager : MonoBehaviour
     IEnumerator Timer1()
     {
         yield return new WaitForSeconds(1);
-        remainigSec1--;
-        int remainingHours = remainigSec1 / 3600;
-        int remainingMins = (remainigSec1 % 3600) / 60;
-        int remainingSecs = (remainigSec1 % 60);
+        remainingSec1--;
+        int remainingHours = remainingSec1 / 3600;
+        int remainingMins = (remainingSec1 % 3600) / 60;
+        int remainingSecs = (remainingSec1 % 60);
 
         lockTimeerTexts[1].text = "" + remainingHours + " : " + remainingMins + " : " + remainingSecs;
-        if (remainigSec1 > 0)
+        if (remainingSec1 > 0)
         {
             StartCoroutine(Timer1());
         }
@@ -380,13 +380,13 @@ public class ghasrManager : MonoBehaviour
     IEnumerator Timer2()
     {
         yield return new WaitForSeconds(1);
-        remainigSec2--;
-        int remainingHours = remainigSec2 / 3600;
-        int remainingMins = (remainigSec2 % 3600) / 60;
-        int remainingSecs = (remainigSec2 % 60);
+        remainingSec2--;
+        int remainingHours = remainingSec2 / 3600;
+        int remainingMins = (remainingSec2 % 3600) / 60;
+        int remainingSecs = (remainingSec2 % 60);
 
         lockTimeerTexts[2].text = "" + remainingHours + " : " + remainingMins + " : " + remainingSecs;
-        if (remainigSec2 > 0)
+        if (remainingSec2 > 0)
         {
             StartCoroutine(Timer2());
         }
@@ -401,13 +401,13 @@ public class ghasrManager : MonoBehaviour
     IEnumerator Timer3()
     {
         yield return new WaitForSeconds(1);
-        remainigSec3--;
-        int remainingHours = remainigSec3 / 3600;
-        int remainingMins = (remainigSec3 % 3600) / 60;
-        int remainingSecs = (remainigSec3 % 60);
+        remainingSec3--;
+        int remainingHours = remainingSec3 / 3600;
+        int remainingMins = (remainingSec3 % 3600) / 60;
+        int remainingSecs = (remainingSec3 % 60);
 
         lockTimeerTexts[3].text = "" + remainingHours + " : " + remainingMins + " : " + remainingSecs;
-        if (remainigSec3 > 0)
+        if (remainingSec3 > 0)
         {
             StartCoroutine(Timer3());
         }
@@ -422,13 +422,13 @@ public class ghasrManager : MonoBehaviour
     IEnumerator Timer4()
     {
         yield return new WaitForSeconds(1);
-        remainigSec4--;
-        int remainingHours = remainigSec4 / 3600;
-        int remainingMins = (remainigSec4 % 3600) / 60;
-        int remainingSecs = (remainigSec4 % 60);
+        remainingSec4--;
+        int remainingHours = remainingSec4 / 3600;
+        int remainingMins = (remainingSec4 % 3600) / 60;
+        int remainingSecs = (remainingSec4 % 60);
 
         lockTimeerTexts[4].text = "" + remainingHours + " : " + remainingMins + " : " + remainingSecs;
-        if (remainigSec4 > 0)
+        if (remainingSec4 > 0)
         {
             StartCoroutine(Timer4());
         }
@@ -443,13 +443,13 @@ public class ghasrManager : MonoBehaviour
     IEnumerator Timer5()
     {
         yield return new WaitForSeconds(1);
-        remainigSec5--;
-        int remainingHours = remainigSec5 / 3600;
-        int remainingMins = (remainigSec5 % 3600) / 60;
-        int remainingSecs = (remainigSec5 % 60);
+        remainingSec5--;
+        int remainingHours = remainingSec5 / 3600;
+        int remainingMins = (remainingSec5 % 3600) / 60;
+        int remainingSecs = (remainingSec5 % 60);
 
         lockTimeerTexts[5].text = "" + remainingHours + " : " + remainingMins + " : " + remainingSecs;
-        if (remainigSec5 > 0)
+        if (remainingSec5 > 0)
         {
             StartCoroutine(Timer5());
         }
@@ -461,9 +461,9 @@ public class ghasrManager : MonoBehaviour
         }
     }
 
-    public void GetCoin(int c)
+    public void GetCoin(int amount)
     {
-        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + c);
+        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + amount);
         coinText.text = "" + PlayerPrefs.GetInt("coins");
     }
 
@@ -597,22 +597,22 @@ public class ghasrManager : MonoBehaviour
     public void Ratecafe()
     {
         PlayerPrefs.SetInt("rate", 1);
-        AndroidJavaObject I = new AndroidJavaObject("android.content.Intent");
+        AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
 
-        AndroidJavaClass Uri = new AndroidJavaClass("android.net.Uri");
+        AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 
-        AndroidJavaClass Intent = new AndroidJavaClass("android.content.Intent");
+        AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 
-        I.Call<AndroidJavaObject>("setAction", Intent.GetStatic<string>("ACTION_EDIT"));
-        I.Call<AndroidJavaObject>("setData", Uri.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.example.castlegame"));
+        intent.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_EDIT"));
+        intent.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.example.castlegame"));
         // Setting the package makes the store app handle the bazaar URI.
-        I.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
+        intent.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
 
-        AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
-        AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
-        currentActivity.Call("startActivity", I);
+        currentActivity.Call("startActivity", intent);
 
     }
 }
