@@ -54,8 +54,8 @@ public class lbManager : MonoBehaviour {
         loadingPage.SetActive(true);
         Clear();
 
-        string url_leaderboard = lbIdMonthly;
-        BacktoryLeaderBoard leaderboard = new BacktoryLeaderBoard(url_leaderboard);
+        string lbId = lbIdMonthly;
+        BacktoryLeaderBoard leaderboard = new BacktoryLeaderBoard(lbId);
         leaderboard.GetTopPlayersInBackground(8, leaderboardResponse =>
         {
             loadingPage.SetActive(false);
@@ -81,7 +81,7 @@ public class lbManager : MonoBehaviour {
                 }
 
                 if (myRankText.text == string.Empty)
-                    GetCurrentRank(url_leaderboard);
+                    GetCurrentRank(lbId);
             }
             else
             {
@@ -152,15 +152,13 @@ public class lbManager : MonoBehaviour {
 
     }
 
-    void GetCurrentRank(string LbId)
+    void GetCurrentRank(string lbId)
     {
-        BacktoryLeaderBoard leaderboard_Rank = new BacktoryLeaderBoard(LbId);
-        leaderboard_Rank.GetPlayerRankInBackground(rankResponse =>
+        BacktoryLeaderBoard leaderboard = new BacktoryLeaderBoard(lbId);
+        leaderboard.GetPlayerRankInBackground(rankResponse =>
         {
             if (rankResponse.Successful)
             {
-                string log = "my rank: " + rankResponse.Body.Rank + "\n my scores: " + rankResponse.Body.Scores;
-
                 myRankText.text = string.Empty+rankResponse.Body.Rank;
             }
             else
