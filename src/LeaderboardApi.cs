@@ -190,11 +190,11 @@ public class LeaderboardApi : MonoBehaviour
 
         if (www.text.Length > 4 && www.error == null)
         {
-            string response1 = www.text;
-            Debug.Log(response1);
-            response1 = response1.Replace("null", string.Empty);
+            string responseText = www.text;
+            Debug.Log(responseText);
+            responseText = responseText.Replace("null", string.Empty);
 
-            SimpleJSON.JSONNode response = SimpleJSON.JSON.Parse(response1);
+            SimpleJSON.JSONNode response = SimpleJSON.JSON.Parse(responseText);
             if (int.Parse(response["code"]) == 1)
             {
                 Debug.Log("getBoard Done:" + response["message"].ToString());
