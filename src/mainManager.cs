@@ -109,13 +109,13 @@ public class mainManager : MonoBehaviour {
         Application.Quit();
     }
 
-    int c = 0;
+    int closeCount = 0;
 
     public void ClosePage2()
     {
-        // The text appears on exactly the fifth call and never again, since c keeps counting.
-        c++;
-        if (c == 5)
+        // The text appears on exactly the fifth call and never again, since closeCount keeps counting.
+        closeCount++;
+        if (closeCount == 5)
         {
             myText.SetActive(true);
         }
