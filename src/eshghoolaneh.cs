@@ -37,7 +37,7 @@ public class eshghoolaneh : MonoBehaviour {
     public GameObject wordsPage;
     public GameObject sentenceBlob;
     bool canMove;
-    bool sentense;
+    bool sentence1Shown;
     bool kingSee;
 
     public AudioSource music;
@@ -278,7 +278,7 @@ public class eshghoolaneh : MonoBehaviour {
         timerHand.localRotation = Quaternion.identity;
     }
 
-    void Ponish()
+    void Punish()
     {
         Debug.Log("ponish");
         indexTransform.Translate(Vector2.left * 40f);
@@ -325,16 +325,16 @@ public class eshghoolaneh : MonoBehaviour {
 
     void RandomButtonPoses()
     {
-        List<string> temp = new List<string>();
+        List<string> shuffled = new List<string>();
         for(int i = wordsArray.Count; i > 0; i --)
         {
             int r = UnityEngine.Random.Range(0, wordsArray.Count);
-            temp.Add(wordsArray[r]);
+            shuffled.Add(wordsArray[r]);
             wordsArray.RemoveAt(r);
         }
-        for (int i = 0; i < temp.Count; i++)
+        for (int i = 0; i < shuffled.Count; i++)
         {
-            wordsArray.Add(temp[i]);
+            wordsArray.Add(shuffled[i]);
         }
 
         for (int i = 0; i < buttonTexts.Length; i ++)
@@ -349,7 +349,7 @@ public class eshghoolaneh : MonoBehaviour {
         sentenceBlob.SetActive(true);
         currentChar = 1;
         sentence1.SetActive(true);
-        sentense = true;
+        sentence1Shown = true;
     }
 
     void ChangeChar2()
@@ -370,7 +370,7 @@ public class eshghoolaneh : MonoBehaviour {
     {
         sentence1.SetActive(false);
         sentence2.SetActive(true);
-        sentense = false;
+        sentence1Shown = false;
         Invoke("ChangeSentence1", 7f);
     }
 
@@ -378,7 +378,7 @@ public class eshghoolaneh : MonoBehaviour {
     {
         sentence1.SetActive(true);
         sentence2.SetActive(false);
-        sentense = true;
+        sentence1Shown = true;
         Invoke("ChangeSentence2", 7f);
     }
 
@@ -546,7 +546,7 @@ public class eshghoolaneh : MonoBehaviour {
             {
                 if(timerHand.eulerAngles.z < 10)
                 {
-                    Ponish();
+                    Punish();
                 }
             }
         }
