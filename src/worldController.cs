@@ -97,13 +97,12 @@ public class worldController : MonoBehaviour
     /// <summary>
     /// Nudges the ball off stones, then off holes and stones. Rule: column 0 goes to column 1,
     /// column 7 to column 6; otherwise row 0 goes to row 1, row 4 to row 3, and any other row drops
-    /// one index. The counter t is shared by both loops, so the second loop continues the first
+    /// one index. The counter nudges is shared by both loops, so the second loop continues the first
     /// one's count and stops once it passes 4. A nudge can land on another stone or hole, and after
     /// the cap the ball may still rest on one.
     /// </summary>
     private void overlapCheck(){
-        GameObject[] features = featureManager.GetComponent<FeatureManager>().features;
-        int t = 0;
+        int nudges = 0;
         while (checkForStone(ball.GetComponent<ballScript>().lastPosCol, ball.GetComponent<ballScript>().lastPosRow))
         {
             Debug.Log("there is a stone");
@@ -118,10 +117,10 @@ public class worldController : MonoBehaviour
             else
                 ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow - 1;
 
-            t++;
-            if (t > 4)
+            nudges++;
+            if (nudges > 4)
             {
-                Debug.Log(t);
+                Debug.Log(nudges);
                 break;
             }
 
@@ -142,10 +141,10 @@ public class worldController : MonoBehaviour
             else
                 ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow - 1;
 
-            t++;
-            if (t > 4)
+            nudges++;
+            if (nudges > 4)
             {
-                Debug.Log(t);
+                Debug.Log(nudges);
                 break;
             }
 
@@ -170,12 +169,11 @@ public class worldController : MonoBehaviour
             // The queue is capped at numOfMovesAvailable. The n-th arrow goes to child n-1 of the
             // panel and to slot n-1 of buttonsBeingShownLeft, which holds three. So
             // numOfMovesAvailable must not exceed 3, and the panel needs that many children.
-            int buttonsToBeDeccoratedCount = 3;
-            buttonsToBeDeccoratedCount = leftPlayer.GetComponent<playerScript>().numOfMovesAvailable;
+            int buttonsToBeDecoratedCount = leftPlayer.GetComponent<playerScript>().numOfMovesAvailable;
 
-            if (SelectedButtonsLeft.Count == buttonsToBeDeccoratedCount)
+            if (SelectedButtonsLeft.Count == buttonsToBeDecoratedCount)
             {
-                Debug.Log("maximum moves is " + buttonsToBeDeccoratedCount.ToString());
+                Debug.Log("maximum moves is " + buttonsToBeDecoratedCount.ToString());
                 return;
             }
             SelectedButtonsLeft.Enqueue(buttonDir);
@@ -198,12 +196,11 @@ public class worldController : MonoBehaviour
         {
             // The queue is capped at numOfMovesAvailable. The n-th arrow goes to child n-1 of the
             // panel and to slot n-1 of buttonsBeingShownRight, which holds three.
-            int buttonsToBeDeccoratedCount = 3;
-            buttonsToBeDeccoratedCount = rightPlayer.GetComponent<playerScript>().numOfMovesAvailable;
+            int buttonsToBeDecoratedCount = rightPlayer.GetComponent<playerScript>().numOfMovesAvailable;
 
-            if (SelectedButtonsRight.Count >= buttonsToBeDeccoratedCount)
+            if (SelectedButtonsRight.Count >= buttonsToBeDecoratedCount)
             {
-                Debug.Log("maximum moves is " + buttonsToBeDeccoratedCount.ToString());
+                Debug.Log("maximum moves is " + buttonsToBeDecoratedCount.ToString());
                 return;
             }
             SelectedButtonsRight.Enqueue(buttonDir);
@@ -219,66 +216,66 @@ public class worldController : MonoBehaviour
     {
 
         //gets the location of the next panel in the hirearchy.
-        Vector3 t = selectedButtonsShowPanelLeft.GetComponent<Transform>().GetChild(SelectedButtonsLeft.Count - 1).transform.position;
+        Vector3 slotPosition = selectedButtonsShowPanelLeft.GetComponent<Transform>().GetChild(SelectedButtonsLeft.Count - 1).transform.position;
 
-        GameObject gm;
+        GameObject arrow;
 
         //checks if the given direction is some button
         if (buttonDir.Equals("left"))
         {
-            gm = ArrowSprites[0];
+            arrow = ArrowSprites[0];
         }
         else if (buttonDir.Equals("up"))
         {
-            gm = ArrowSprites[1];
+            arrow = ArrowSprites[1];
         }
         else if (buttonDir.Equals("down"))
         {
-            gm = ArrowSprites[2];
+            arrow = ArrowSprites[2];
         }
         else if (buttonDir.Equals("right"))
         {
-            gm = ArrowSprites[3];
+            arrow = ArrowSprites[3];
         }
         else
         {
-            gm = ArrowSprites[0];
+            arrow = ArrowSprites[0];
         }
         //makes an instantiated instance of the directions arrow in its rest position.
-        buttonsBeingShownLeft[SelectedButtonsLeft.Count - 1] = Instantiate(gm, t, Quaternion.identity, selectedButtonsShowPanelLeft.transform);
+        buttonsBeingShownLeft[SelectedButtonsLeft.Count - 1] = Instantiate(arrow, slotPosition, Quaternion.identity, selectedButtonsShowPanelLeft.transform);
     }
 
     private void showRightButtons(string buttonDir)
     {
 
         //gets the location of the next panel in the hirearchy.
-        Vector3 t = selectedButtonsShowPanelRight.GetComponent<Transform>().GetChild(SelectedButtonsRight.Count - 1).transform.position;
+        Vector3 slotPosition = selectedButtonsShowPanelRight.GetComponent<Transform>().GetChild(SelectedButtonsRight.Count - 1).transform.position;
 
-        GameObject gm;
+        GameObject arrow;
 
         //checks if the given direction is some button
         if (buttonDir.Equals("left"))
         {
-            gm = ArrowSprites[0];
+            arrow = ArrowSprites[0];
         }
         else if (buttonDir.Equals("up"))
         {
-            gm = ArrowSprites[1];
+            arrow = ArrowSprites[1];
         }
         else if (buttonDir.Equals("down"))
         {
-            gm = ArrowSprites[2];
+            arrow = ArrowSprites[2];
         }
         else if (buttonDir.Equals("right"))
         {
-            gm = ArrowSprites[3];
+            arrow = ArrowSprites[3];
         }
         else
         {
-            gm = ArrowSprites[0];
+            arrow = ArrowSprites[0];
         }
         //makes an instantiated instance of the directions arrow in its rest position.
-        buttonsBeingShownRight[SelectedButtonsRight.Count - 1] = Instantiate(gm, t, Quaternion.identity, selectedButtonsShowPanelRight.transform);
+        buttonsBeingShownRight[SelectedButtonsRight.Count - 1] = Instantiate(arrow, slotPosition, Quaternion.identity, selectedButtonsShowPanelRight.transform);
     }
 
     /// <summary>
@@ -343,13 +340,13 @@ public class worldController : MonoBehaviour
     void ballPos()
     {
         //private variables for converting script to board coordinates in the ball positions rule.
-        int tempRow = ball.GetComponent<ballScript>().lastPosRow;
-        int tempCol = ball.GetComponent<ballScript>().lastPosCol;
+        int ballRow = ball.GetComponent<ballScript>().lastPosRow;
+        int ballCol = ball.GetComponent<ballScript>().lastPosCol;
 
         //iterating on the 2*2 square from the last position the ball was in.
-        for (int z = tempRow; z >= tempRow - 1; z--)
+        for (int z = ballRow; z >= ballRow - 1; z--)
         {
-            for (int x = tempCol; x <= tempCol + 1; x++)
+            for (int x = ballCol; x <= ballCol + 1; x++)
             {
                 //checks for coordinates cases.
                 if (z < 0)
@@ -443,8 +440,8 @@ public class worldController : MonoBehaviour
 
             }
             else{
-                string tempLeftButton = SelectedButtonsLeft.Dequeue();
-                if (tempLeftButton.Equals("left"))
+                string leftButton = SelectedButtonsLeft.Dequeue();
+                if (leftButton.Equals("left"))
                 {
                     if (leftPlayer.GetComponent<playerScript>().lastPosCol != 0)
                     {
@@ -460,7 +457,7 @@ public class worldController : MonoBehaviour
                         }
                     }
                 }
-                else if (tempLeftButton.Equals("up"))
+                else if (leftButton.Equals("up"))
                 {
                     if (leftPlayer.GetComponent<playerScript>().lastPosRow != 0)
                     {
@@ -472,7 +469,7 @@ public class worldController : MonoBehaviour
                         }
                     }
                 }
-                else if (tempLeftButton.Equals("down"))
+                else if (leftButton.Equals("down"))
                 {
                     if (leftPlayer.GetComponent<playerScript>().lastPosRow != 4)
                     {
@@ -484,7 +481,7 @@ public class worldController : MonoBehaviour
                         }
                     }
                 }
-                else if (tempLeftButton.Equals("right"))
+                else if (leftButton.Equals("right"))
                 {
                     if (leftPlayer.GetComponent<playerScript>().lastPosCol != 7)
                     {
@@ -509,8 +506,8 @@ public class worldController : MonoBehaviour
                 Debug.Log(i);
                 Debug.Log(rightPlayer.GetComponent<playerScript>().numOfMovesAvailable);
                 Debug.Log(rightPlayer.GetComponent<playerScript>().trapRound);
-                string tempRightButton = SelectedButtonsRight.Dequeue();
-                if (tempRightButton.Equals("left"))
+                string rightButton = SelectedButtonsRight.Dequeue();
+                if (rightButton.Equals("left"))
                 {
                     if (rightPlayer.GetComponent<playerScript>().lastPosCol != 0)
                     {
@@ -522,7 +519,7 @@ public class worldController : MonoBehaviour
                         }
                     }
                 }
-                else if (tempRightButton.Equals("up"))
+                else if (rightButton.Equals("up"))
                 {
                     if (rightPlayer.GetComponent<playerScript>().lastPosRow != 0)
                     {
@@ -534,7 +531,7 @@ public class worldController : MonoBehaviour
                         }
                     }
                 }
-                else if (tempRightButton.Equals("down"))
+                else if (rightButton.Equals("down"))
                 {
                     if (rightPlayer.GetComponent<playerScript>().lastPosRow != 4)
                     {
@@ -547,7 +544,7 @@ public class worldController : MonoBehaviour
 
                     }
                 }
-                else if (tempRightButton.Equals("right"))
+                else if (rightButton.Equals("right"))
                 {
                     if (rightPlayer.GetComponent<playerScript>().lastPosCol != 7)
                     {
@@ -694,14 +691,12 @@ public class worldController : MonoBehaviour
                 }
                 else if (f.GetComponent<FeatureItem>().type.Equals("hole"))
                 {
-                    int posR = 0;
-                    int posC = 0;
                     // Random.Range on ints excludes the upper bound, so this picks rows 1..3 and
                     // columns 1..6 and never an edge cell. The retry loop has no cap and needs at
                     // least one such cell without a stone. Only stones are avoided: the target may
                     // hold a trap or hole, and that feature is not triggered.
-                    posR = Random.Range(1, 4);
-                    posC = Random.Range(1, 7);
+                    int posR = Random.Range(1, 4);
+                    int posC = Random.Range(1, 7);
                     while(checkForStone(posC, posR)){
                         posR = Random.Range(1, 4);
                         posC = Random.Range(1, 7);
@@ -843,11 +838,11 @@ public class worldController : MonoBehaviour
         // row, so the result stays within 0..4.
         if (ball.GetComponent<ballScript>().lastPosRow >= 1 && ball.GetComponent<ballScript>().lastPosRow <= 3)
         {
-            int t = Random.Range(-1, 2);
-            ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow + t;
+            int rowShift = Random.Range(-1, 2);
+            ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow + rowShift;
         }
 
-        int x = 0;
+        int nudges = 0;
         while (checkForStone(ball.GetComponent<ballScript>().lastPosCol, ball.GetComponent<ballScript>().lastPosRow))
         {
             Debug.Log("there is a stone");
@@ -862,16 +857,16 @@ public class worldController : MonoBehaviour
             else
                 ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow - 1;
 
-            x++;
-            if (x > 4)
+            nudges++;
+            if (nudges > 4)
             {
-                Debug.Log(x);
+                Debug.Log(nudges);
                 break;
             }
 
         }
 
-        // In this loop an interior row moves +1, while the stone loop above moves it -1. x
+        // In this loop an interior row moves +1, while the stone loop above moves it -1. nudges
         // continues the count from the stone loop.
         while (checkBallForFeatures(ball.GetComponent<ballScript>().lastPosCol, ball.GetComponent<ballScript>().lastPosRow))
         {
@@ -887,10 +882,10 @@ public class worldController : MonoBehaviour
             else
                 ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow + 1;
 
-            x++;
-            if (x > 4)
+            nudges++;
+            if (nudges > 4)
             {
-                Debug.Log(x);
+                Debug.Log(nudges);
                 break;
             }
 
@@ -918,7 +913,7 @@ public class worldController : MonoBehaviour
         }
 
         StartCoroutine(ballAnimation());
-        int t = 0;
+        int nudges = 0;
         while (checkForStone(ball.GetComponent<ballScript>().lastPosCol, ball.GetComponent<ballScript>().lastPosRow))
         {
             Debug.Log("there is a stone");
@@ -933,16 +928,16 @@ public class worldController : MonoBehaviour
             else
                 ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow - 1;
 
-            t++;
-            if (t > 4)
+            nudges++;
+            if (nudges > 4)
             {
-                Debug.Log(t);
+                Debug.Log(nudges);
                 break;
             }
 
         }
 
-        // In this loop an interior row moves +1, while the stone loop above moves it -1. t
+        // In this loop an interior row moves +1, while the stone loop above moves it -1. nudges
         // continues the count from the stone loop.
         while (checkBallForFeatures(ball.GetComponent<ballScript>().lastPosCol, ball.GetComponent<ballScript>().lastPosRow))
         {
@@ -958,10 +953,10 @@ public class worldController : MonoBehaviour
             else
                 ball.GetComponent<ballScript>().lastPosRow = ball.GetComponent<ballScript>().lastPosRow + 1;
 
-            t++;
-            if (t > 4)
+            nudges++;
+            if (nudges > 4)
             {
-                Debug.Log(t);
+                Debug.Log(nudges);
                 break;
             }
 
