@@ -157,14 +157,14 @@ public class block : MonoBehaviour
 		if (type == 1)
 		{
 			GetComponent<MeshRenderer>( ).enabled = false;
-			newSoosi = Instantiate(soosi, transform.position, Quaternion.identity) as GameObject;
+			newSoosi = Instantiate(soosi, transform.position, Quaternion.identity);
 			StartCoroutine( EndShow( ) );
 
 		}
 		else if (type == 2)
 		{
 			GetComponent<MeshRenderer>().enabled = false;
-			newReward = Instantiate(rewardPrefab, transform.position, Quaternion.identity) as GameObject;
+			newReward = Instantiate(rewardPrefab, transform.position, Quaternion.identity);
 			StartCoroutine( EndShow( ) );
 
 		}
