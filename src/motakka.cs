@@ -117,9 +117,9 @@ public class motakka : MonoBehaviour
     void GetAngry()
     {
         girlAnim.CrossFade("motaka_asabani", 0);
-        float _time = Random.Range(0.3f, 1.3f);
-        Invoke("PullRopeAnim", _time);
-        Invoke("PullRope", _time + 0.5f);
+        float pullDelay = Random.Range(0.3f, 1.3f);
+        Invoke("PullRopeAnim", pullDelay);
+        Invoke("PullRope", pullDelay + 0.5f);
     }
     void PullRopeAnim()
     {
@@ -142,23 +142,23 @@ public class motakka : MonoBehaviour
 
     void PlaySpeechSound()
     {
-        int _rand = Random.Range(0, 4);
-        if (_rand == 0)
+        int rnd = Random.Range(0, 4);
+        if (rnd == 0)
         {
             girlAudio.clip = biapaeinClip;
             girlAudio.Play();
         }
-        if (_rand == 1)
+        if (rnd == 1)
         {
             charAudio.clip = tekanmadeClips[myBacktory.myChar];
             charAudio.Play();
         }
-        if (_rand == 2)
+        if (rnd == 2)
         {
             charAudio.clip = arambashClips[myBacktory.myChar];
             charAudio.Play();
         }
-        if (_rand == 3)
+        if (rnd == 3)
         {
             charAudio.clip = zannemikhamClips[myBacktory.myChar];
             charAudio.Play();
