@@ -643,9 +643,9 @@ public class norunMain : MonoBehaviour
             if (response.Successful)
             {
 
-                BacktoryObject bo = response.Body;
-                bo[data] = int.Parse(bo[data].ToString()) + 1;
-                bo.SaveInBackground(response2 =>
+                BacktoryObject game = response.Body;
+                game[data] = int.Parse(game[data].ToString()) + 1;
+                game.SaveInBackground(response2 =>
                 {
                     if (response2.Successful)
                     {
