@@ -39,7 +39,7 @@ public class mini6 : MonoBehaviour
         onlineGameStarted = false;
         start1 = player1.position;
         start2 = player2.position;
-        int name = 1;
+        int blockNumber = 1;
         for (int r = 0; r < rows.Length; r++)
         {
             Transform row = rows[r];
@@ -56,7 +56,7 @@ public class mini6 : MonoBehaviour
                 }
                 else
                 {
-                    b.SendMessage("GetName", "bl" + name++);
+                    b.SendMessage("GetName", "bl" + blockNumber++);
                     b.SendMessage("GetType", i == soosi ? 1 : i == reward ? 2 : 0);
                 }
                 b.SendMessage("Show");
