@@ -102,17 +102,17 @@ public class myTapsell : MonoBehaviour
         if (!available)
         {
             // A cached ad is requested five seconds after start, only when none is ready.
-            Invoke("requestCashedAd",5);
+            Invoke("requestCachedAd",5);
         }
 
     }
 
-    void requestCashedAd()
+    void requestCachedAd()
     {
         requestAd("YOUR_TAPSELL_REWARDED_ZONE_ID", true);
     }
 
-    void requestNotCashedAd()
+    void requestNotCachedAd()
     {
         requestAd("YOUR_TAPSELL_REWARDED_ZONE_ID", false);
     }
@@ -179,7 +179,7 @@ public class myTapsell : MonoBehaviour
         }
         else
         {
-            requestNotCashedAd();
+            requestNotCachedAd();
         }
     }
 
