@@ -151,12 +151,12 @@ public class eshghoolaneh : MonoBehaviour {
 
     void PlayStartVoice()
     {
-        int i = UnityEngine.Random.Range(0, 2);
-        if (i == 0)
+        int rnd = UnityEngine.Random.Range(0, 2);
+        if (rnd == 0)
         {
             charAudio.clip = zanNemikhamClips[myBacktory.myChar];
         }
-        else if (i == 1)
+        else if (rnd == 1)
         {
             charAudio.clip = magarZoorClips[myBacktory.myChar];
         }
